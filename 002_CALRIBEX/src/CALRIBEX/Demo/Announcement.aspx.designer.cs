@@ -1,0 +1,7 @@
+namespace CALRIBEX.Demo
+{
+    public partial class Announcement
+    {
+        protected global::System.Web.UI.WebControls.HyperLink HyperLink1;
+    }
+}

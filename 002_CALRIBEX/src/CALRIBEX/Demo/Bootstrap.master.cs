@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace CALRIBEX.Demo
+{
+    public partial class BootStrap : System.Web.UI.MasterPage
+    {
+        /// <summary>
+        /// Empty handler; the master page has no load-time work.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALRIBEX
+{
+    public partial class NotoficationUser
+    {
+        protected global::System.Web.UI.WebControls.Label lblTask;
+        protected global::System.Web.UI.WebControls.HyperLink hlRSVPDiwali;
+        protected global::System.Web.UI.WebControls.HyperLink hlDonation;
+    }
+}

@@ -1,0 +1,10 @@
+namespace CALRIBEX
+{
+    public partial class PasswordResetLinkSent
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder head;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Label lblLinkSent;
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace SYNODOR
+{
+    public partial class AboutUs : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Empty handler; the page has no load-time work.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}
