@@ -229,7 +229,7 @@ namespace Logic
                         break;
                 }
 
-                SmtpClient smtpClient = new SmtpClient("relay-hosting.secureserver.net");
+                SmtpClient smtpClient = new SmtpClient(AppSettings.smtp);
                 smtpClient.Port = 25;
                 smtpClient.Timeout = 100000;
                 smtpClient.UseDefaultCredentials = false;
@@ -270,7 +270,7 @@ namespace Logic
             }
             finally { }
         }
-        public void SendEmailReceipt(string Link, int PaymentFor, DataRow dr, double amount, CCInformation cardinfo, string transactionid)
+        public void SendEmailReceipt(string Link, int PaymentFor, DataRow dr, double amount, global::CCInformation cardinfo, string transactionid)
         {
             Encryption enObj = new Encryption();
 
@@ -321,7 +321,7 @@ namespace Logic
                 StringBuilder body1 = new StringBuilder();
                 body1.Append(DateTime.Now.ToShortDateString() + "<p></br></br>Dear " + dr["HouseHoldName"].ToString() + ",  </p><p></br></br>[Introduction of our Goal]</br></br></p><p>[Make a specific request of the recipient – how do you want them to react. Make sure to indicate if you are looking for time, items or money and how much.] </p></br><a href='" + Link + "' style='color: rgb(17, 85, 204);' target='_blank'> Click Here for Donation&nbsp;</a><p></br></br>[Include details on how they should take action.  Do you want them to donate online or by check?  Provide them with the information they need to follow through with the action. You may wish to also indicate if the donation would qualify for a tax donation.]</p><p></br></br>[End by thanking the individual for their help in reaching the goals.  Go ahead and thank them in advance for their donation.]</br></br>Regards,");
 
-                SmtpClient smtpClient = new SmtpClient("relay-hosting.secureserver.net");
+                SmtpClient smtpClient = new SmtpClient(AppSettings.smtp);
                 smtpClient.Port = 25;
                 smtpClient.Timeout = 100000;
                 smtpClient.UseDefaultCredentials = false;
@@ -387,7 +387,7 @@ namespace Logic
                            "</table>"
                                );
 
-                SmtpClient smtpClient = new SmtpClient("relay-hosting.secureserver.net");
+                SmtpClient smtpClient = new SmtpClient(AppSettings.smtp);
                 smtpClient.Port = 25;
                 smtpClient.Timeout = 100000;
                 smtpClient.UseDefaultCredentials = false;
@@ -466,7 +466,7 @@ namespace Logic
                                "<tr><td></td>" +
                                "</tr></table>"
                                );
-                SmtpClient smtpClient = new SmtpClient("relay-hosting.secureserver.net");
+                SmtpClient smtpClient = new SmtpClient(AppSettings.smtp);
                 smtpClient.Port = 25;
                 smtpClient.Timeout = 100000;
                 smtpClient.UseDefaultCredentials = false;
@@ -523,7 +523,7 @@ namespace Logic
                            "</tr></table>"
                                );
 
-                SmtpClient smtpClient = new SmtpClient("relay-hosting.secureserver.net");
+                SmtpClient smtpClient = new SmtpClient(AppSettings.smtp);
                 smtpClient.Port = 25;
                 smtpClient.Timeout = 100000;
                 smtpClient.UseDefaultCredentials = false;

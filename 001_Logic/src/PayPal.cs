@@ -10,7 +10,7 @@ namespace Logic
         public static string strPassword = "YOUR_PAYPAL_API_PASSWORD";
         public static string strSignature = "YOUR_PAYPAL_API_SIGNATURE";
         public static string strCredentials = "USER=" + strUsername + "&PWD=" + strPassword + "&SIGNATURE=" + strSignature;
-        public static string strNVPSandboxServer = "https://api-3t.paypal.com/nvp";
+        public static string strNVPSandboxServer = System.Configuration.ConfigurationManager.AppSettings["PaypalNVPServer"];
         public static string strAPIVersion = "66.0";
         #endregion
 

@@ -1,0 +1,7 @@
+namespace CALRIBEX
+{
+    public enum Invitation_Type
+    {
+        Picnic = 20
+    }
+}
