@@ -703,7 +703,7 @@ namespace CALRIBEX
             sb.Append("</table>"); //end table
             Encryption enc = new Encryption();
 
-            File.WriteAllText(Server.MapPath("\\\\Receipt\\\\" + refno + ".txt"), sb.ToString());
+            File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), sb.ToString());
         }
 
         private void EnableDisable(bool value)

@@ -894,7 +894,7 @@ namespace CALRIBEX
 
             Encryption e = new Encryption();
             
-            File.WriteAllText(Server.MapPath(@"\\Receipt\\" + refno + ".txt"), paymentsummary.ToString());
+            File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), paymentsummary.ToString());
 
         }
 

@@ -600,7 +600,7 @@ namespace CALRIBEX
                   "</td></tr><tr><td></td><td>" + cardinfo.state + " - " + cardinfo.zipcode +
                   "</td></tr></table></td></tr></table>");
             Encryption e = new Encryption();
-            File.WriteAllText(Server.MapPath("\\\\Receipt\\\\" + refno + ".txt"), strDetails.ToString());
+            File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), strDetails.ToString());
 
         }
         private void EnableDisable(bool value)

@@ -715,7 +715,7 @@ namespace CALRIBEX
                         "</table></td></tr>" +
                         "</table>");
             Encryption en = new Encryption();
-            System.IO.File.WriteAllText(Server.MapPath("\\\\Receipt\\\\" + refno + ".txt"), body.ToString());
+            System.IO.File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), body.ToString());
         }
         private void EnableDisable(bool value)
         {

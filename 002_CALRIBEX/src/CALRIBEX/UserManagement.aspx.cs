@@ -13,14 +13,8 @@ namespace CALRIBEX
         {
         }
 
-        /// <summary>
-        /// The member id is read from the item text after the first ')', not from Value as
-        /// btnActive_Click does.
-        /// </summary>
         protected void btnInactive_Click(object sender, EventArgs e)
         {
-            string memberText;
-            string[] split;
             string memberid = "";
 
             Logic.connection con = new Logic.connection();
@@ -29,14 +23,7 @@ namespace CALRIBEX
             {
                 if (cbListMembers.Items[i].Selected)
                 {
-                    memberText = cbListMembers.Items[i].Text;
-                    split = memberText.Split(')');
-                    // With no ')' memberid keeps the previous selected item's id, or stays empty
-                    // and makes Convert.ToInt32 throw.
-                    if (split.Length > 1)
-                    {
-                        memberid = split[1];
-                    }
+                    memberid = cbListMembers.Items[i].Value;
                     con.UpdateMemberActiveStatus(Convert.ToInt32(memberid), false);
                 }
             }

@@ -34,7 +34,7 @@ namespace SYNODOR
                         {
                             err += " payment=new";
                             lblResult.Text = "Your payment has been completed successfully.";
-                            string fname = Server.MapPath(@"\\" + @"Receipt\\" + rsvpdetails + ".txt");
+                            string fname = Server.MapPath("~/Receipt/" + rsvpdetails + ".txt");
                             lblReceipt.Text = "";
                             err += " open file";
                             FileStream receipt = new FileStream(fname, FileMode.Open, FileAccess.Read);
@@ -54,7 +54,7 @@ namespace SYNODOR
                         {
                             err += " payment= not";
                             lblResult.Text = "Thank you for your responce.";
-                            string fname = Server.MapPath(@"\\" + @"Receipt\\" + rsvpdetails + ".txt");
+                            string fname = Server.MapPath("~/Receipt/" + rsvpdetails + ".txt");
                             lblReceipt.Text = "";
                             FileStream receipt = new FileStream(fname, FileMode.Open, FileAccess.Read);
                             err += " before using";
@@ -74,7 +74,7 @@ namespace SYNODOR
                         {
                             err += " payment=zero";
                             lblResult.Text = "Thank you for your responce.";
-                            string fname = Server.MapPath(@"\\" + @"Receipt\\" + rsvpdetails + ".txt");
+                            string fname = Server.MapPath("~/Receipt/" + rsvpdetails + ".txt");
                             lblReceipt.Text = "";
                             FileStream receipt = new FileStream(fname, FileMode.Open, FileAccess.Read);
                             using (StreamReader receiptreader = new StreamReader(receipt, System.Text.Encoding.UTF8))
