@@ -33,7 +33,7 @@ public static class Env
 /// <summary>A browser session: cookies kept, redirects followed, Web Forms post-backs.</summary>
 public sealed class Browser
 {
-    readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
+    readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { Timeout = TimeSpan.FromMinutes(3) };
 
     /// <summary>Opens a path on the site, or a link the site made for its production host.</summary>
     public Page Get(string pathOrLink)
@@ -99,11 +99,21 @@ public sealed class Browser
         return new Uri(Env.SiteUrl + "/" + pathOrLink.TrimStart('/', '~'));
     }
 
+    /// <summary>Sends the request and follows redirects, those to the production hosts by their path on the local site.</summary>
     Page Send(HttpRequestMessage request)
     {
-        using var response = http.Send(request);
-        var html = response.Content.ReadAsStringAsync().Result;
-        return new Page(response.RequestMessage.RequestUri.ToString(), (int)response.StatusCode, html);
+        var response = http.Send(request);
+        for (int hops = 0; hops < 10 && (int)response.StatusCode is >= 300 and < 400 && response.Headers.Location != null; hops++)
+        {
+            var next = new Uri(response.RequestMessage.RequestUri, response.Headers.Location);
+            response.Dispose();
+            response = http.Send(new HttpRequestMessage(HttpMethod.Get, Local(next.ToString())));
+        }
+        using (response)
+        {
+            var html = response.Content.ReadAsStringAsync().Result;
+            return new Page(response.RequestMessage.RequestUri.ToString(), (int)response.StatusCode, html);
+        }
     }
 }
 

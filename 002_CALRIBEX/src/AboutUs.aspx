@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SYNODOR.AboutUs" %>
+<!DOCTYPE html>
+<html>
+<head><title>About us</title></head>
+<body>
+    <h1>About us</h1>
+</body>
+</html>

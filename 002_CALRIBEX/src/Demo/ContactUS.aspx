@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CALRIBEX.Demo.ContactUS" %>
+<!DOCTYPE html>
+<html>
+<head><title>Contact us</title></head>
+<body>
+    <h1>Contact us</h1>
+</body>
+</html>
