@@ -283,7 +283,7 @@ END //
 
 -- Answered invitations. Filters (0 or '' = all): name contains p_name; p_paidbyother = paid by another member;
 -- p_year = answered in that year or later; event and type; p_isPaid = an amount was paid.
--- color = 'RED' when the member answered the same type more than once. Cells 1..7 line up with the page's footer.
+-- color = 'RED' when the member answered the same type more than once within the years shown. Cells 1..7 line up with the page's footer.
 CREATE PROCEDURE getRSVPReportSP(IN p_name VARCHAR(100), IN p_paidbyother INT, IN p_year INT, IN p_event_id INT,
   IN p_isPaid INT, IN p_rsvp_type INT)
 BEGIN
@@ -292,7 +292,7 @@ BEGIN
          m.email, r.veg_child AS vkids, r.veg_adult AS vAdults, r.nonveg_child AS nvkids, r.nonveg_adult AS nvAdults,
          r.veg_child + r.veg_adult + r.nonveg_child + r.nonveg_adult AS Total,
          IF((SELECT COUNT(*) FROM rsvpdiwali d WHERE d.member_id = r.member_id AND d.rsvp_type = r.rsvp_type
-             AND d.is_valid AND d.tx_date IS NOT NULL) > 1, 'RED', '') AS color,
+             AND d.is_valid AND d.tx_date IS NOT NULL AND (IFNULL(p_year, 0) = 0 OR YEAR(d.tx_date) >= p_year)) > 1, 'RED', '') AS color,
          r.totalamount, r.donation, r.tx_date, r.rsvp_type, r.event_id,
          CONCAT(p.fname, ' ', p.lname) AS PaidBy, r.comments
   FROM rsvpdiwali r
