@@ -99,11 +99,14 @@ public sealed class Browser
         return new Uri(Env.SiteUrl + "/" + pathOrLink.TrimStart('/', '~'));
     }
 
+    /// <summary>False stops at a redirect (the page then has its 3xx status), as when a test must act before it is followed.</summary>
+    public bool FollowRedirects { get; set; } = true;
+
     /// <summary>Sends the request and follows redirects, those to the production hosts by their path on the local site.</summary>
     Page Send(HttpRequestMessage request)
     {
         var response = http.Send(request);
-        for (int hops = 0; hops < 10 && (int)response.StatusCode is >= 300 and < 400 && response.Headers.Location != null; hops++)
+        for (int hops = 0; FollowRedirects && hops < 10 && (int)response.StatusCode is >= 300 and < 400 && response.Headers.Location != null; hops++)
         {
             var next = new Uri(response.RequestMessage.RequestUri, response.Headers.Location);
             response.Dispose();
@@ -198,17 +201,28 @@ public static class Db
 
     static int next = Environment.ProcessId % 1000 * 1000;
 
-    /// <summary>A new member with a unique name and email; returns its id.</summary>
+    /// <summary>
+    /// A new member with a unique name and email; returns its id. The site's Encrypt gives "GetNew" for a text
+    /// whose cipher holds a '+', and links made for such an id or refno are dead: skip those, as a real member
+    /// list would simply have other numbers.
+    /// </summary>
     public static int AddMember(string fname, string lname = "Tester", string state = "MA", int roleid = 2,
         string fname2 = "", bool valid = true, string username = null, string password = null)
     {
-        int n = Interlocked.Increment(ref next);
-        return (int)Exec(@"INSERT INTO memberinfo (fname, fname2, lname, email, phonenum, address1, address2, aptno, zip, state,
-                refno, roleid, is_valid, username, upid)
-            VALUES (@fname, @fname2, @lname, @email, '555-010-0199', '12 Elm St', 'Billerica', '', '01821', @state,
-                @refno, @roleid, @valid, @username, @upid)",
-            new { fname, fname2, lname, email = $"{fname.ToLower()}.{n}@example.com", state, refno = n, roleid, valid,
-                username, upid = password == null ? null : Crypto.Encrypt(password) });
+        while (true)
+        {
+            int n = Interlocked.Increment(ref next);
+            if (Crypto.Encrypt(n.ToString()).Contains('+')) continue;
+            int id = (int)Exec(@"INSERT INTO memberinfo (fname, fname2, lname, email, phonenum, address1, address2, aptno, zip, state,
+                    refno, roleid, is_valid, username, upid)
+                VALUES (@fname, @fname2, @lname, @email, '555-010-0199', '12 Elm St', 'Billerica', '', '01821', @state,
+                    @refno, @roleid, @valid, @username, @upid)",
+                new { fname, fname2, lname, email = $"{fname.ToLower()}.{n}@example.com", state, refno = n, roleid, valid,
+                    username, upid = password == null ? null : Crypto.Encrypt(password) });
+            if (!Crypto.Encrypt(id.ToString()).Contains('+')) return id;
+            Exec("DELETE FROM memberinfo WHERE id=@id", new { id });
+        }
+    }
     }
 }
 

@@ -16,6 +16,18 @@ namespace Logic
 {
     public class BL
     {
+        /// <summary>
+        /// Sends the body as Base64, whose lines stay short: the HTML bodies here are single lines of thousands of
+        /// characters, which Mono's SmtpClient would send as they are (7bit, for an ASCII body) and mail servers
+        /// refuse (RFC 5321's 1000). Mono picks Base64 for a UTF-8 body (it has no BodyTransferEncoding).
+        /// </summary>
+        static MailMessage WithBase64Body(MailMessage mail)
+        {
+            mail.Body = mail.Body ?? ""; // as .NET reads an unset body; Mono's encoder throws on null
+            mail.BodyEncoding = Encoding.UTF8;
+            return mail;
+        }
+
         #region Property
         public string RECIPIRNT
         {
@@ -185,6 +197,7 @@ namespace Logic
                             StringBuilder body = new StringBuilder();
                             body.Append("<p></br></br>Hello " + dr[0]["fname"].ToString() + " and " + dr[0]["fname2"].ToString() + " " + dr[0]["lname"].ToString() + ",  </p><p></br></br>Hope you all doing well.</br></br></p><p>My Name is Alex, I am updating our MELVILIN website database with your email address.  I would like to add all of MELVILIN email addresses to our database where we can communicate via emails. To do that I need to verify your emails with our database. Once your email is confirmed in our record we will start sending you the invitation for upcoming events.  If need be, you can change your email address during the RSVP of next coming event.</p><p></br></br>This email is not a <b>SPAM/JUNK</b> or <b>Virus</b>. </p><p>It is safe to click on link below. To confirm your email please click on below link depending on where you received this email.</p><p></br><a href='"
                                       + Link + "' style='color: rgb(17, 85, 204);' target='_blank'> Click here if you have received email in your inbox</a></br></p><p> OR </br> </p><p></br><a href='" + reversekey + "' style='color: rgb(17, 85, 204);' target='_blank'> Click here if you have received in Junk or any other folder.</a></p><p></p><p></br></br>Thank you </br><p>Alex Morgan behalf of MELVILIN </p></br></br>");
+                            myMail.Body = body.ToString();
                         }
                         break;
                     case 6:
@@ -192,6 +205,7 @@ namespace Logic
 
                             StringBuilder body = new StringBuilder();
                             body.Append(DateTime.Now.ToShortDateString() + "<p></br></br>Dear " + dr[0]["fname"].ToString() + " and " + dr[0]["fname2"].ToString() + " " + dr[0]["lname"].ToString() + ",  </p><p></br></br>[Introduction of our Goal]</br></br></p><p>[Make a specific request of the recipient – how do you want them to react. Make sure to indicate if you are looking for time, items or money and how much.] </p></br><a href='" + Link + "' style='color: rgb(17, 85, 204);' target='_blank'> Click Here for Donation&nbsp;</a><p></br></br>[Include details on how they should take action.  Do you want them to donate online or by check?  Provide them with the information they need to follow through with the action. You may wish to also indicate if the donation would qualify for a tax donation.]</p><p></br></br>[End by thanking the individual for their help in reaching the goals.  Go ahead and thank them in advance for their donation.]</br></br>Regards,");
+                            myMail.Body = body.ToString();
                         }
                         break;
                     case 13:
@@ -222,6 +236,7 @@ namespace Logic
                             );
 
                             body.Append("</td></tr></Table>");
+                            myMail.Body = body.ToString();
                         }
                         break;
 
@@ -254,14 +269,14 @@ namespace Logic
                 smtpClient.UseDefaultCredentials = false;
                 myMail.DeliveryNotificationOptions = (DeliveryNotificationOptions.OnSuccess | DeliveryNotificationOptions.OnFailure | DeliveryNotificationOptions.Delay);
                 myMail.To.Add(dr[0]["email"].ToString());
-                smtpClient.Send(myMail);
+                smtpClient.Send(WithBase64Body(myMail));
                 backupMail.DeliveryNotificationOptions = (DeliveryNotificationOptions.OnSuccess | DeliveryNotificationOptions.OnFailure | DeliveryNotificationOptions.Delay);
                 backupMail.Subject = invitaionType == 6 ? "MELVILIN Email address verification; please read - ACK" : "Invitation - ACK";
                 backupMail.IsBodyHtml = true;
                 backupMail.Priority = MailPriority.High;
                 smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
                 smtpClient.UseDefaultCredentials = false;
-                smtpClient.Send(backupMail);
+                smtpClient.Send(WithBase64Body(backupMail));
 
             }
             catch (Exception ex)
@@ -348,13 +363,13 @@ namespace Logic
                 myMail.IsBodyHtml = true;
                 myMail.Priority = MailPriority.High;
                 myMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
-                smtpClient.Send(myMail);
+                smtpClient.Send(WithBase64Body(myMail));
 
                 backupMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
                 backupMail.Subject = "Payment Receipt - ACK";
                 backupMail.IsBodyHtml = true;
                 backupMail.Priority = MailPriority.High;
-                smtpClient.Send(backupMail);
+                smtpClient.Send(WithBase64Body(backupMail));
             }
             catch (Exception ex)
             {
@@ -415,13 +430,13 @@ namespace Logic
                 myMail.IsBodyHtml = true;
                 myMail.Priority = MailPriority.High;
                 myMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
-                smtpClient.Send(myMail);
+                smtpClient.Send(WithBase64Body(myMail));
 
                 backupMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
                 backupMail.Subject = "Error Message - ACK";
                 backupMail.IsBodyHtml = true;
                 backupMail.Priority = MailPriority.High;
-                smtpClient.Send(backupMail);
+                smtpClient.Send(WithBase64Body(backupMail));
             }
             catch (Exception exEmail)
             {
@@ -484,13 +499,13 @@ namespace Logic
                 myMail.IsBodyHtml = true;
                 myMail.Priority = MailPriority.High;
                 myMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
-                smtpClient.Send(myMail);
+                smtpClient.Send(WithBase64Body(myMail));
 
                 backupMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
                 backupMail.Subject = "Payment Detail- ACK";
                 backupMail.IsBodyHtml = true;
                 backupMail.Priority = MailPriority.High;
-                smtpClient.Send(backupMail);
+                smtpClient.Send(WithBase64Body(backupMail));
             }
             catch (Exception ex)
             {
@@ -541,13 +556,13 @@ namespace Logic
                 myMail.IsBodyHtml = true;
                 myMail.Priority = MailPriority.High;
                 myMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
-                smtpClient.Send(myMail);
+                smtpClient.Send(WithBase64Body(myMail));
 
                 backupMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
                 backupMail.Subject = "Request to reset your password - ACK";
                 backupMail.IsBodyHtml = true;
                 backupMail.Priority = MailPriority.High;
-                smtpClient.Send(backupMail);
+                smtpClient.Send(WithBase64Body(backupMail));
             }
             catch (Exception ex)
             {

@@ -70,7 +70,7 @@ namespace SYNODOR
                 for (int i = 0; i < cbListMembers.Items.Count; i++)
                 {
                     MailOBJ.RECIPIRNT = cbListMembers.Items[i].Text;
-                    MailOBJ.SendEmailInvitation("http://events.example/default.aspx?req=" + cbListMembers.Items[i].Text + ",num=0", dt.Select("email='" + cbListMembers.Items[i].Text.Replace("'", "''") + "'"), InvitationType);
+                    MailOBJ.SendEmailInvitation("http://events.example/default.aspx?req=" + cbListMembers.Items[i].Text + ",num=0", dt.Select("email='" + cbListMembers.Items[i].Value.Replace("'", "''") + "'"), InvitationType);
                 }
                 lblResults.Text = "Invitaion sent to all recipient";
                 lblResults.ForeColor = System.Drawing.Color.Green;
@@ -96,6 +96,7 @@ namespace SYNODOR
                     if (cbListMembers.Items[i].Selected == true)
                     {
                         MailOBJ.RECIPIRNT = cbListMembers.Items[i].Text;
+                        MailOBJ.SendEmailInviteFromWebPage("", dt.Select("email='" + cbListMembers.Items[i].Value.Replace("'", "''") + "'"), Convert.ToInt32(ddlInvitationType.SelectedValue.ToString()));
                     }
                 }
                 lblResults.Text = "Invitaion sent to all recipient";

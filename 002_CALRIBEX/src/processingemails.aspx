@@ -1,0 +1,1 @@
+ProcessingEmails.aspx
