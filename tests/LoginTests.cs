@@ -53,7 +53,8 @@ public class LoginTests
     [Fact]
     public void BrokenVerificationLinkMailsTheErrorAndRedirects()
     {
-        string marker = Unique("broken");
+        string marker;
+        do marker = Unique("broken"); while (Crypto.Encrypt(marker).Contains('+')); // the site's links never hold a '+'
         var page = new Browser().Get(VerificationLink(marker, "inbox"));
         Assert.Contains("/NotAuthorized.aspx?result=error&num0=", page.Url);
         Assert.Contains(Mail.To("developer@mail.example"), m => m.HtmlBody.Contains(marker));

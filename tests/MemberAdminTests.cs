@@ -17,22 +17,23 @@ public class MemberAdminTests
     [Fact]
     public void UserManagementSearchesAndSwitchesActiveStatus()
     {
-        int active = Db.AddMember("Umara");
-        int inactive = Db.AddMember("Ulric", valid: false);
+        string umara = "Umara" + Guid.NewGuid().ToString("N")[..6], ulric = "Ulric" + Guid.NewGuid().ToString("N")[..6];
+        int active = Db.AddMember(umara);
+        int inactive = Db.AddMember(ulric, valid: false);
         var browser = new Browser();
         var page = browser.Get("UserManagement.aspx");
 
         page = browser.Post(page, "btnSearch");
         var list = page.Text("cbListMembers");
-        Assert.Contains("Umara", list);
-        Assert.DoesNotContain("Ulric", list);
+        Assert.Contains(umara, list);
+        Assert.DoesNotContain(ulric, list);
 
         page = browser.Post(page, "btnInactive", new() { [CheckBoxOf(page, active)] = "on" });
         Assert.Contains("Member inactive status update successfully.", page.Alerts);
         Assert.False(Convert.ToBoolean(Db.Scalar("SELECT is_valid FROM memberinfo WHERE id=@active", new { active })));
 
         page = browser.Post(page, "btnSearch", new() { ["rbinactive"] = "on" });
-        Assert.Contains("Ulric", page.Text("cbListMembers"));
+        Assert.Contains(ulric, page.Text("cbListMembers"));
         page = browser.Post(page, "btnActive", new() { [CheckBoxOf(page, inactive)] = "on" });
         Assert.True(Convert.ToBoolean(Db.Scalar("SELECT is_valid FROM memberinfo WHERE id=@inactive", new { inactive })));
     }

@@ -127,22 +127,12 @@ public class ReportTests
         Assert.False(page.Has("gvResult"));
     }
 
-    /// <summary>
-    /// A member whose id the site can put in a link: Logic.Encryption gives "GetNew" instead of a cipher
-    /// holding '+', so a member whose id encrypts that way has no working link.
-    /// </summary>
-    static int LinkableMember(string fname, string family)
-    {
-        int id;
-        while (Crypto.Encrypt((id = Db.AddMember(fname, family)).ToString()).Contains('+')) { }
-        return id;
-    }
 
     [Fact]
     public void TransactionHistoryLinksShowTheTransactionsAndSaveTheProfile()
     {
         string family = Family();
-        int id = LinkableMember("Uma", family);
+        int id = Db.AddMember("Uma", family);
         Db.Exec("UPDATE memberinfo SET username=@family, comments='-rtn-old note' WHERE id=@id", new { family, id });
         int rsvp = Answer(id, 21, vadults: 2, amount: 30);
         int gift = Answer(id, 2, amount: 15);

@@ -223,7 +223,6 @@ public static class Db
             Exec("DELETE FROM memberinfo WHERE id=@id", new { id });
         }
     }
-    }
 }
 
 /// <summary>The site's link-parameter encoding (Logic.Encryption), keyed by web.config's SecurityKey.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for PayPal's NVP API (https://api-3t.paypal.com/nvp), which can't be reached here.
 // POST /nvp takes the form body the site sends:
-//   METHOD=DoDirectPayment answers unpaid (a decline, error code 15005) unless a test has called
+//   METHOD=DoDirectPayment answers unpaid (a decline, error code 10752) unless a test has called
 //   POST /pay?acct=<card number> for that card; then it answers Success with the AMT sent and a
 //   new TRANSACTIONID.
 //   METHOD=SetExpressCheckout answers Success with a new TOKEN.
@@ -59,7 +59,7 @@ string Handle(HttpListenerRequest request)
             fields.TryGetValue("ACCT", out var acct);
             if (acct != null && paying.ContainsKey(acct))
                 return "ACK=Success&AMT=" + fields.GetValueOrDefault("AMT") + "&CURRENCYCODE=USD&TRANSACTIONID=" + Id();
-            return "ACK=Failure&L_ERRORCODE0=15005&L_SHORTMESSAGE0=Processor%20Decline"
+            return "ACK=Failure&L_ERRORCODE0=10752&L_SHORTMESSAGE0=Processor%20Decline"
                 + "&L_LONGMESSAGE0=This%20transaction%20cannot%20be%20processed.";
         default:
             return "ACK=Failure&L_ERRORCODE0=81002&L_SHORTMESSAGE0=Unspecified%20Method"

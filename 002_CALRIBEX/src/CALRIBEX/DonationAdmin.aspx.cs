@@ -73,7 +73,7 @@ namespace CALRIBEX
                         btnZeroDonation.Enabled = false;
                         txtcomments.Enabled = false;
                         string page = "PaymentResult.aspx?payment=paid";
-                        Response.Redirect(page);
+                        Response.Redirect(page, false);
                     }
                 }
                 txtStreet.Text = dtuserinfo1.Rows[0]["address1"].ToString();
@@ -231,6 +231,7 @@ namespace CALRIBEX
                                 var str = "Thank you, your order for: $" + Amt + " " + isoCurrency + " has been processed.";
 
 
+                                connection.TRANSACTIONID = trnId;
                                 connection.InsertNewDonation();
                                 lblResult.Text = Amt + "    ----  " + isoCurrency + " --- " + trnId + " ---- " + str;
                                 Session["refNo"] = null;

@@ -1,0 +1,1 @@
+Navratri.aspx

@@ -1,0 +1,1 @@
+RSVPDiwali.aspx

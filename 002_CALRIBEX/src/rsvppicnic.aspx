@@ -1,0 +1,1 @@
+RSVPPicnic.aspx
