@@ -121,6 +121,8 @@ public class RsvpDiwaliTests
         Assert.Equal(adults.ToString("0.00"), page.Text("lblTotalAmount"));
 
         page = browser.Tick(page, "cbDonate");
+        page = browser.Choose(page, "ddlVegKid", "1"); // a count changed while no donation is picked yet
+        Assert.Equal("7", page.Text("lblTotalMembers"));
         page = browser.Tick(page, "rb100");
         Assert.Equal((adults + 100).ToString("0.00"), page.Text("lblTotalAmount"));
         page = browser.Post(page, fields: new() { ["rbother"] = "on", ["txtOtherAmount"] = "12.50" }, eventTarget: "txtOtherAmount");

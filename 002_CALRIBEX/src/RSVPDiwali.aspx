@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/rsvpMaster.Master" AutoEventWireup="true" Inherits="CALRIBEX.RSVPDiwali" Title="Diwali RSVP" %>
+<%@ Page Language="C#" MasterPageFile="~/rsvpMaster.Master" AutoEventWireup="true" EnableEventValidation="false" Inherits="CALRIBEX.RSVPDiwali" Title="Diwali RSVP" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server" />
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2><asp:Label ID="lblWelcomeMember" runat="server" /></h2>
