@@ -238,13 +238,13 @@ BEGIN
   WHERE rsvpid = p_rsvp_id;
 END //
 
--- Two result sets: 0 = the member's pending invitations (valid, not yet answered), newest first;
+-- Two result sets: 0 = the member's pending invitations (valid, not yet answered), oldest first, so the pages' loops end on the newest;
 -- 1 = the member's latest invitation link (NotAuthorizedM's Home button).
 CREATE PROCEDURE getLinkByMemberID(IN p_member_id INT)
 BEGIN
   SELECT rsvpid, rsvp_type, event_id, link FROM rsvpdiwali
   WHERE member_id = p_member_id AND is_valid AND tx_date IS NULL AND IFNULL(link, '') <> ''
-  ORDER BY rsvpid DESC;
+  ORDER BY rsvpid;
   SELECT rsvpid, rsvp_type, link FROM rsvpdiwali
   WHERE member_id = p_member_id AND is_valid AND IFNULL(link, '') <> ''
   ORDER BY rsvpid DESC LIMIT 1;
