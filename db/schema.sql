@@ -187,6 +187,18 @@ BEGIN
   SET p_ReferenceNo = LAST_INSERT_ID();
 END //
 
+-- The invitation row p_rsvp_id to record an answer on: itself while unanswered, else a new row for the same invitation.
+CREATE PROCEDURE openInvitationRow(IN p_member_id INT, IN p_rsvp_type INT, INOUT p_rsvp_id INT)
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM rsvpdiwali WHERE rsvpid = p_rsvp_id AND is_valid AND tx_date IS NULL) THEN
+    INSERT INTO rsvpdiwali (member_id, rsvp_type, event_id, link, added_date)
+    SELECT COALESCE(MAX(member_id), p_member_id), COALESCE(MAX(rsvp_type), p_rsvp_type),
+           COALESCE(MAX(event_id), p_rsvp_type), MAX(link), NOW()
+    FROM rsvpdiwali WHERE rsvpid = p_rsvp_id;
+    SET p_rsvp_id = LAST_INSERT_ID();
+  END IF;
+END //
+
 -- Records the RSVP on invitation p_rsvp_id while it is pending (tx_date NULL); once it has been answered, a new
 -- row for the same invitation (or, for an unknown id, a new row of p_rsvp_type for p_member_id) takes the answer,
 -- so earlier payments are kept. The row keeps its own member and type (p_rsvp_type fills a type-less row from
@@ -198,13 +210,7 @@ CREATE PROCEDURE insertMemberinfoForRSVP(IN p_member_id INT, IN p_veg_child INT,
   IN p_ReferanceNo VARCHAR(50), IN p_requested_by INT, IN p_rsvp_type INT, IN p_comments TEXT,
   IN p_transactionid VARCHAR(100), IN p_donationAmount DECIMAL(10,2), INOUT p_rsvp_id INT)
 BEGIN
-  IF NOT EXISTS (SELECT 1 FROM rsvpdiwali WHERE rsvpid = p_rsvp_id AND is_valid AND tx_date IS NULL) THEN
-    INSERT INTO rsvpdiwali (member_id, rsvp_type, event_id, link, added_date)
-    SELECT COALESCE(MAX(member_id), p_member_id), COALESCE(MAX(rsvp_type), p_rsvp_type),
-           COALESCE(MAX(event_id), p_rsvp_type), MAX(link), NOW()
-    FROM rsvpdiwali WHERE rsvpid = p_rsvp_id;
-    SET p_rsvp_id = LAST_INSERT_ID();
-  END IF;
+  CALL openInvitationRow(p_member_id, p_rsvp_type, p_rsvp_id);
   UPDATE rsvpdiwali
   SET rsvp_type = IF(rsvp_type = 0, p_rsvp_type, rsvp_type), event_id = IF(event_id = 0, p_rsvp_type, event_id),
       veg_child = p_veg_child, nonveg_child = p_nonveg_child, veg_adult = p_veg_adult, nonveg_adult = p_nonveg_adult,
@@ -222,13 +228,7 @@ CREATE PROCEDURE insertMemberinfoForDonation(IN p_member_id INT, IN p_totalamoun
   IN p_ReferanceNo VARCHAR(50), IN p_requested_by INT, IN p_usercomment TEXT, IN p_newemail VARCHAR(255),
   IN p_transactionid VARCHAR(100), IN p_rsvp_type INT, INOUT p_rsvp_id INT)
 BEGIN
-  IF NOT EXISTS (SELECT 1 FROM rsvpdiwali WHERE rsvpid = p_rsvp_id AND is_valid AND tx_date IS NULL) THEN
-    INSERT INTO rsvpdiwali (member_id, rsvp_type, event_id, link, added_date)
-    SELECT COALESCE(MAX(member_id), p_member_id), COALESCE(MAX(rsvp_type), p_rsvp_type),
-           COALESCE(MAX(event_id), p_rsvp_type), MAX(link), NOW()
-    FROM rsvpdiwali WHERE rsvpid = p_rsvp_id;
-    SET p_rsvp_id = LAST_INSERT_ID();
-  END IF;
+  CALL openInvitationRow(p_member_id, p_rsvp_type, p_rsvp_id);
   UPDATE rsvpdiwali
   SET rsvp_type = IF(rsvp_type = 0, p_rsvp_type, rsvp_type), event_id = IF(event_id = 0, p_rsvp_type, event_id),
       totalamount = IFNULL(p_totalamount, 0), donation = IFNULL(p_totalamount, 0), payment_by = p_payment_by,

@@ -16,13 +16,7 @@ public class ReportTests
         decimal amount = 0, decimal donation = 0, string card = "XXXX-XXXX-XXXX-1111", int? paidBy = null)
     {
         using var c = Db.Open();
-        var link = new MySqlCommand("insertLinkforInvitation", c) { CommandType = CommandType.StoredProcedure };
-        link.Parameters.AddWithValue("p_member_id", member);
-        link.Parameters.AddWithValue("p_link", "http://events.example/rsvpdiwali.aspx");
-        link.Parameters.AddWithValue("p_rsvp_type", type);
-        link.Parameters.Add(new MySqlParameter("p_rsvp_id", MySqlDbType.Int32) { Direction = ParameterDirection.Output });
-        link.ExecuteNonQuery();
-        int rsvpid = Convert.ToInt32(link.Parameters["p_rsvp_id"].Value);
+        int rsvpid = SiteLinks.Invite(member, type, "rsvpdiwali.aspx").RsvpId;
 
         var cmd = new MySqlCommand(type == 2 ? "insertMemberinfoForDonation" : "insertMemberinfoForRSVP", c) { CommandType = CommandType.StoredProcedure };
         var p = cmd.Parameters;
