@@ -167,10 +167,12 @@ BEGIN
 END //
 
 -- A new invitation row; its id is the reference number (rsvpdetails) in the link. event_id = the invitation type.
+-- It holds no link until UpdateLinkforInvitation writes the real one, so a row BL abandons (its id's cipher
+-- holds '+') is never listed as pending; p_link is not stored.
 CREATE PROCEDURE insertLinkforInvitation(IN p_member_id INT, IN p_link VARCHAR(2000), IN p_rsvp_type INT, OUT p_rsvp_id INT)
 BEGIN
-  INSERT INTO rsvpdiwali (member_id, link, rsvp_type, event_id, is_valid, added_date)
-  VALUES (p_member_id, p_link, p_rsvp_type, p_rsvp_type, TRUE, NOW());
+  INSERT INTO rsvpdiwali (member_id, rsvp_type, event_id, is_valid, added_date)
+  VALUES (p_member_id, p_rsvp_type, p_rsvp_type, TRUE, NOW());
   SET p_rsvp_id = LAST_INSERT_ID();
 END //
 
@@ -201,8 +203,8 @@ END //
 
 -- Records the RSVP on invitation p_rsvp_id while it is pending (tx_date NULL); once it has been answered, a new
 -- row for the same invitation (or, for an unknown id, a new row of p_rsvp_type for p_member_id) takes the answer,
--- so earlier payments are kept. The row keeps its own member and type (p_rsvp_type fills a type-less row from
--- getNewRSVPID). p_rsvp_id returns the row written. p_ReferanceNo (same value) is not used.
+-- so earlier payments are kept. The answer is recorded under the type its page passes (p_rsvp_type, also the
+-- event_id), which the pages and reports read it by. p_rsvp_id returns the row written. p_ReferanceNo (same value) is not used.
 CREATE PROCEDURE insertMemberinfoForRSVP(IN p_member_id INT, IN p_veg_child INT, IN p_nonveg_child INT,
   IN p_nonveg_adult INT, IN p_veg_adult INT, IN p_totalamount DECIMAL(10,2), IN p_payment_by INT,
   IN p_card_no VARCHAR(50), IN p_tx_status VARCHAR(50), IN p_newemail VARCHAR(255), IN p_is_self BOOLEAN,
@@ -212,7 +214,7 @@ CREATE PROCEDURE insertMemberinfoForRSVP(IN p_member_id INT, IN p_veg_child INT,
 BEGIN
   CALL openInvitationRow(p_member_id, p_rsvp_type, p_rsvp_id);
   UPDATE rsvpdiwali
-  SET rsvp_type = IF(rsvp_type = 0, p_rsvp_type, rsvp_type), event_id = IF(event_id = 0, p_rsvp_type, event_id),
+  SET rsvp_type = p_rsvp_type, event_id = p_rsvp_type,
       veg_child = p_veg_child, nonveg_child = p_nonveg_child, veg_adult = p_veg_adult, nonveg_adult = p_nonveg_adult,
       totalamount = IFNULL(p_totalamount, 0), donation = IFNULL(p_donationAmount, 0), payment_by = p_payment_by,
       requested_by = p_requested_by, is_self = IFNULL(p_is_self, FALSE), card_no = p_card_no, nameoncard = p_nameoncard,
@@ -230,7 +232,7 @@ CREATE PROCEDURE insertMemberinfoForDonation(IN p_member_id INT, IN p_totalamoun
 BEGIN
   CALL openInvitationRow(p_member_id, p_rsvp_type, p_rsvp_id);
   UPDATE rsvpdiwali
-  SET rsvp_type = IF(rsvp_type = 0, p_rsvp_type, rsvp_type), event_id = IF(event_id = 0, p_rsvp_type, event_id),
+  SET rsvp_type = p_rsvp_type, event_id = p_rsvp_type,
       totalamount = IFNULL(p_totalamount, 0), donation = IFNULL(p_totalamount, 0), payment_by = p_payment_by,
       requested_by = p_requested_by, is_self = IFNULL(p_is_self, FALSE), card_no = p_card_no, nameoncard = p_nameoncard,
       tx_status = p_tx_status, tx_date = NOW(), transactionid = p_transactionid, newemail = p_newemail,

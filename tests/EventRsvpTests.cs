@@ -103,6 +103,7 @@ public class EventRsvpTests
         Assert.Equal(0m, row["totalamount"]);
         Assert.Equal("XXXX-XXXX-XXXX-0000", row["card_no"]);
         Assert.Equal(2, row["veg_child"]);
+        Assert.Equal(type, row["rsvp_type"]);
         Assert.Contains("Transaction ID - ZeroAmount", page.Text("lblReceipt"));
     }
 

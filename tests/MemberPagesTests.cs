@@ -95,10 +95,19 @@ public class MemberPagesTests
     {
         string user = Unique("nina");
         int id = Db.AddMember("Nina", username: user, password: "pw-Nina1");
+        // The next invitation id's cipher holds a '+', so BL abandons that row and writes the link on another.
+        int next = Convert.ToInt32(Db.Scalar("SELECT MAX(rsvpid) + 2 FROM rsvpdiwali"));
+        while (!Crypto.Encrypt(next.ToString()).Contains('+')) next++;
+        Db.Exec("INSERT INTO rsvpdiwali (rsvpid, member_id, is_valid) VALUES (@rsvpid, @id, FALSE)", new { rsvpid = next - 1, id });
         Assert.Contains("Email sent successfully.", Invite("btnSendInvitaion", "1", id).Alerts);
         string link = LinkOf(id, 1);
         Assert.StartsWith("https://jalnonia.com/rsvpdiwali.aspx?req=", link);
-        Assert.Equal(link, Login(new Browser(), user, "pw-Nina1").Control("hlRSVPDiwali").GetAttribute("href"));
+        var browser = new Browser();
+        Assert.Equal(link, Login(browser, user, "pw-Nina1").Control("hlRSVPDiwali").GetAttribute("href"));
+
+        // Answered, the invitation is no longer pending, and the abandoned row is not listed in its place.
+        browser.Post(browser.Tick(browser.Get(link), "cbNoAttendie"), "btnNotAttending");
+        Assert.Equal("You have no pending task remaining.", browser.Get("NotificationUser.aspx").Text("lblTask"));
     }
 
     [Fact]

@@ -9,14 +9,14 @@ public class ReportTests
     static string Family() => "Rep" + Guid.NewGuid().ToString("N")[..8];
 
     /// <summary>
-    /// An invitation of the type for the member, answered as the site does (insertLinkforInvitation, then
-    /// insertMemberinfoForRSVP / insertMemberinfoForDonation as connection.cs calls them); returns the row id.
+    /// An invitation for the member (type 1 for a Diwali answer, as the site sends them), answered under the type as the
+    /// site does (insertMemberinfoForRSVP / insertMemberinfoForDonation as connection.cs calls them); returns the row id.
     /// </summary>
     static int Answer(int member, int type, int vkids = 0, int vadults = 0, int nvkids = 0, int nvadults = 0,
         decimal amount = 0, decimal donation = 0, string card = "XXXX-XXXX-XXXX-1111", int? paidBy = null)
     {
         using var c = Db.Open();
-        int rsvpid = SiteLinks.Invite(member, type, "rsvpdiwali.aspx").RsvpId;
+        int rsvpid = SiteLinks.Invite(member, type == 21 ? 1 : type, "rsvpdiwali.aspx").RsvpId;
 
         var cmd = new MySqlCommand(type == 2 ? "insertMemberinfoForDonation" : "insertMemberinfoForRSVP", c) { CommandType = CommandType.StoredProcedure };
         var p = cmd.Parameters;

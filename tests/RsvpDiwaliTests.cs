@@ -46,8 +46,8 @@ public static class SiteLinks
     public static int Member(string fname, string state = "MA", string fname2 = "") =>
         Db.AddMember(fname, state: state, fname2: fname2);
 
-    /// <summary>A Diwali invitation (type 21, the type RSVPDiwali reads) to rsvpdiwali.aspx.</summary>
-    public static (string Link, int RsvpId) InviteDiwali(int memberId) => Invite(memberId, 21, "rsvpdiwali.aspx");
+    /// <summary>A Diwali invitation as Invitation.aspx sends it (type 1) to rsvpdiwali.aspx; RSVPDiwali records answers as type 21.</summary>
+    public static (string Link, int RsvpId) InviteDiwali(int memberId) => Invite(memberId, 1, "rsvpdiwali.aspx");
 
     public static Dictionary<string, object> Row(int rsvpId) =>
         Db.Rows("SELECT * FROM rsvpdiwali WHERE rsvpid=@rsvpId", new { rsvpId }).Single();
@@ -190,8 +190,12 @@ public class RsvpDiwaliTests
         Assert.False(string.IsNullOrEmpty(tx));
         Assert.Equal(2 * SiteLinks.DiwaliPerAdult + 50, row["totalamount"]);
         Assert.Equal(50m, row["donation"]);
+        Assert.Equal(21, row["rsvp_type"]);
         Assert.Contains("Transaction ID - " + tx, page.Text("lblReceipt"));
         Assert.Contains("XXXX-XXXX-XXXX-" + card[^4..], page.Text("lblReceipt"));
+
+        page = browser.Get(link);
+        Assert.EndsWith($"[Already paid amount is {row["totalamount"]:0.00}]", page.Text("lblPayingFor"));
     }
 
     [Fact]
@@ -244,19 +248,21 @@ public class RsvpDiwaliTests
     {
         string name = "Sohan" + Random.Shared.Next(100000, 999999);
         int id = SiteLinks.Member(name);
-        int rsvpId = SiteLinks.InviteDiwali(id).RsvpId;
+        var (link, rsvpId) = SiteLinks.InviteDiwali(id);
+        string card = SiteLinks.NewCard();
+        Paypal.Pay(card);
+        var browser = new Browser();
+        var page = browser.Choose(browser.Get(link), "ddlVegAdult", "1");
+        Assert.Contains("payment=new", browser.Post(page, "btnSubmit", SiteLinks.Billing(card)).Url);
         int payer = SiteLinks.Member("Payer");
         var (payerLink, payerRsvp) = SiteLinks.InviteDiwali(payer);
-        var browser = new Browser();
         // Pay for other on the payer's page leads to the search page
-        var page = browser.Get(payerLink);
+        page = browser.Get(payerLink);
         page = browser.Post(page, "btnPayforOther");
         Assert.Contains("/search.aspx?", page.Url);
 
         page = browser.Post(page, "btnSearch", new() { ["txtMember"] = name, ["ddlEventType"] = "21" });
-        // one row per valid invitation: BL's retry for a '+' in the cipher leaves earlier rows valid too
-        long rows = Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM rsvpdiwali WHERE member_id=@id AND rsvp_type=21 AND is_valid", new { id }));
-        Assert.Equal($"Your search result return {rows} results", page.Text("lblSearchResult"));
+        Assert.Equal("Your search result return 1 results", page.Text("lblSearchResult"));
         var rsvp = page.Doc.QuerySelectorAll("a").OfType<IHtmlAnchorElement>().Where(a => a.TextContent == "RSVP").Select(a => a.GetAttribute("href"))
             .Single(h => h.Contains("rsvpdetails=" + Uri.EscapeDataString(Crypto.Encrypt(rsvpId.ToString())), StringComparison.OrdinalIgnoreCase));
         Assert.Contains("/rsvpdiwali.aspx?", rsvp);

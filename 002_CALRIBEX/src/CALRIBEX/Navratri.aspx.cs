@@ -585,7 +585,7 @@ namespace CALRIBEX
                             connectobj.NEWEMAIL = txtNewEmail.Text;
                             try
                             {
-                                connectobj.InsertNewRSVP(1);
+                                connectobj.InsertNewRSVP(4);
                             }
                             catch (Exception ex)
                             {
