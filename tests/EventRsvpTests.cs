@@ -116,6 +116,8 @@ public class EventRsvpTests
         var (id, link, rsvpId) = Invite("Dana", 2, "DonationAdmin.aspx", roleid: 1);
         var browser = new Browser();
         var page = browser.Get(link);
+        var secondTab = new Browser();
+        var opened = secondTab.Get(link);
         Assert.Equal("Welcome " + SiteLinks.Household(id), page.Text("lblWelcomeMember"));
         Assert.Equal("MA", page.Value("ddlState"));
         string card = SiteLinks.NewCard();
@@ -136,6 +138,9 @@ public class EventRsvpTests
 
         page = new Browser().Get(link);
         Assert.EndsWith("/PaymentResult.aspx?payment=paid", page.Url);
+        // Donate posted from a page opened before the payment charges nothing more.
+        Assert.EndsWith("/PaymentResult.aspx?payment=paid", secondTab.Post(opened, "btnSubmit", fields).Url);
+        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM rsvpdiwali WHERE member_id=@id AND tx_date IS NOT NULL", new { id })));
     }
 
     [Fact]

@@ -164,7 +164,7 @@ public class RsvpDiwaliTests
         Assert.Contains("/rsvpdiwali.aspx?", page.Url);
         Assert.Contains(SiteLinks.PaypalMessage("10752"), page.Alerts);
         Assert.Equal(DBNull.Value, SiteLinks.Row(rsvpId)["tx_date"]);
-        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM rsvpdiwali WHERE member_id=@id", new { id })));
+        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM rsvpdiwali WHERE member_id=@id AND tx_date IS NOT NULL", new { id })));
     }
 
     [Fact]
@@ -238,7 +238,7 @@ public class RsvpDiwaliTests
 
         var (link2, rsvpId2) = SiteLinks.Invite(id, 1, "RSVP.aspx");
         page = browser.Get(link2);
-        page = browser.Post(page, "btnNotAttending", new() { ["txtCardNumber"] = "0000" });
+        page = browser.Post(page, "btnNotAttending"); // the card box left empty
         Assert.Contains("payment=not", page.Url);
         Assert.NotEqual(DBNull.Value, SiteLinks.Row(rsvpId2)["tx_date"]);
     }

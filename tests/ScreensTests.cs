@@ -33,6 +33,7 @@ public class ScreensTests
         var page = new Browser().Get("PayPalEC.aspx");
         Assert.EndsWith("/APIError.aspx?ErrorCode=AmtMissing", page.Url);
         Assert.Equal(200, page.Status);
+        Assert.Contains("Error code: AmtMissing", page.BodyText);
     }
 
     [Fact]

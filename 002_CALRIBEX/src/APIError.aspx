@@ -4,5 +4,8 @@
 <head><title>PayPal error</title></head>
 <body>
     <p>The payment could not be started.</p>
+    <p>Error code: <%: Request.QueryString["ErrorCode"] %></p>
+    <p><%: Request.QueryString["Desc"] %></p>
+    <p><%: Request.QueryString["Desc2"] %></p>
 </body>
 </html>

@@ -4,7 +4,6 @@
 <head runat="server"><title>RSVP</title></head>
 <body>
     <form id="form1" runat="server">
-        <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <h2>Welcome <asp:Label ID="lblHouseHoldName" runat="server" /></h2>
         <p><asp:Label ID="lblPreviousPayment" runat="server" Text="Previous RSVP: " /><asp:Label ID="lblPaidAmount" runat="server" /></p>
         <p><asp:Label ID="lblPayingFor" runat="server" /></p>

@@ -4,7 +4,6 @@
 <head runat="server"><title>Search member</title></head>
 <body>
     <form id="form1" runat="server">
-        <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <h2>Find a member to pay for</h2>
         <p>Name: <asp:TextBox ID="txtMember" runat="server" /></p>
         <p>Mobile: <asp:TextBox ID="txtMobile" runat="server" /></p>

@@ -110,6 +110,7 @@ namespace CALRIBEX
 
         protected void btnSave_Click(object sender, EventArgs e)
         {
+            if (Response.RedirectLocation != null) return; // a paid invitation: Page_Load has sent it to its result
             try
             {
                 if (Session["refNo"] != null)
@@ -309,6 +310,7 @@ namespace CALRIBEX
 
         protected void btnZeroDonation_Click(object sender, EventArgs e)
         {
+            if (Response.RedirectLocation != null) return; // a paid invitation: Page_Load has sent it to its result
             try
             {
                 if (Session["refNo"] != null)

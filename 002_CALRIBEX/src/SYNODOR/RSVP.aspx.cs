@@ -208,7 +208,7 @@ namespace SYNODOR
                     ConOBJ.VEG_ADULT = Convert.ToInt32(ddlVegAdult.Text);
                     ConOBJ.PAYMENTAMOUNT = Convert.ToDouble(lblTotalAmount.Text.ToString());
                     ConOBJ.PAYMENTFOR = Convert.ToInt32(strNum1);
-                    ConOBJ.CARDNUMBER = txtCardNumber.Text;
+                    ConOBJ.CARDNUMBER = "0000000000000000";
                     ConOBJ.REQUESTEDBY = Convert.ToInt32(strNum0);
                     if (ConOBJ.PAYMENTFOR != ConOBJ.REQUESTEDBY)
                         ConOBJ.SELF = true;
