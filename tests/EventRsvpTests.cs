@@ -60,6 +60,14 @@ public class EventRsvpTests
         Assert.Contains("Transaction ID - " + tx, page.Text("lblReceipt"));
         Assert.Contains("XXXX-XXXX-XXXX-" + card[^4..], page.Text("lblReceipt"));
         Assert.DoesNotContain(card, page.Html);
+
+        // a link without num1 pays as well
+        var (link2, rsvpId2) = SiteLinks.Invite(id, type, pageName);
+        page = browser.Choose(browser.Get(SiteLinks.WithoutNum1(link2)), "ddlVegAdult", "1");
+        page = browser.Post(page, fields: new() { ["cbDonate"] = "on", ["rb50"] = "on" }, eventTarget: "cbDonate");
+        page = browser.Post(page, "btnSubmit", SiteLinks.Billing(card));
+        Assert.Contains("payment=new", page.Url);
+        Assert.NotEqual("", SiteLinks.Row(rsvpId2)["transactionid"].ToString());
     }
 
     [Theory]
@@ -83,6 +91,12 @@ public class EventRsvpTests
         Assert.Equal("returnaway", row["comments"]);
         Assert.True(File.Exists(Path.Combine(Env.WebRoot, "Receipt", rsvpId + ".txt")));
         Assert.True(SiteLinks.ReceiptMailed(SiteLinks.Household(id)));
+
+        // a link without num1 is answered as well
+        var (link2, rsvpId2) = SiteLinks.Invite(id, type, pageName);
+        page = browser.Post(browser.Tick(browser.Get(SiteLinks.WithoutNum1(link2)), "cbNoAttendie"), "btnNotAttending");
+        Assert.Contains("payment=zero", page.Url);
+        Assert.NotEqual(DBNull.Value, SiteLinks.Row(rsvpId2)["tx_date"]);
     }
 
     [Theory]
@@ -125,6 +139,7 @@ public class EventRsvpTests
         var fields = SiteLinks.Billing(card);
         fields[choice] = "on";
         if (other != null) fields["txtOtherAmount"] = other;
+        fields["txtStreet"] = "7 Pine Rd"; // the billing address as edited, not the member's
         page = browser.Post(page, "btnSubmit", fields);
 
         Assert.Contains("/PaymentResult.aspx?", page.Url);
@@ -135,6 +150,8 @@ public class EventRsvpTests
         Assert.Equal("Success", row["tx_status"]);
         Assert.Equal("XXXX-XXXX-XXXX-" + card[^4..], row["card_no"]);
         Assert.NotEmpty(row["transactionid"].ToString());
+        Assert.Contains(Mail.To("MELVILIN@jalnonia.com"), m => m.Subject == "Payment Receipt"
+            && (m.HtmlBody ?? "").Contains(SiteLinks.Household(id)) && m.HtmlBody.Contains("7 Pine Rd"));
 
         page = new Browser().Get(link);
         Assert.EndsWith("/PaymentResult.aspx?payment=paid", page.Url);

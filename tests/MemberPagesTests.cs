@@ -128,6 +128,7 @@ public class MemberPagesTests
         string link = LinkOf(id, 1);
         Assert.Contains("Email sent successfully.", Invite("btnSendEmail", "1", id).Alerts);
         var mail = Assert.Single(Mail.To(EmailOf(id)));
+        Assert.Equal("Invitation", mail.Subject.Trim());
         Assert.Contains(link, mail.HtmlBody);
     }
 

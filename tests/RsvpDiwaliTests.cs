@@ -14,6 +14,9 @@ public static class SiteLinks
 {
     public static string E(string value) => WebUtility.UrlEncode(Crypto.Encrypt(value));
 
+    /// <summary>The link without its optional num1 (whom the answer is for), which the pages read as member 0.</summary>
+    public static string WithoutNum1(string link) => System.Text.RegularExpressions.Regex.Replace(link, "&num1=[^&]*", "");
+
     /// <summary>A new invitation of the type for the member; returns its link and reference number.</summary>
     public static (string Link, int RsvpId) Invite(int memberId, int type, string page)
     {
@@ -149,6 +152,12 @@ public class RsvpDiwaliTests
         Assert.Equal("XXXX-XXXX-XXXX-0000", row["card_no"]);
         Assert.True(File.Exists(Path.Combine(Env.WebRoot, "Receipt", rsvpId + ".txt")));
         Assert.True(SiteLinks.ReceiptMailed(SiteLinks.Household(id)));
+
+        // a link without num1 is answered as well
+        var (link2, rsvpId2) = SiteLinks.InviteDiwali(id);
+        page = browser.Post(browser.Tick(browser.Get(SiteLinks.WithoutNum1(link2)), "cbNoAttendie"), "btnNotAttending");
+        Assert.Contains("payment=zero", page.Url);
+        Assert.NotEqual(DBNull.Value, SiteLinks.Row(rsvpId2)["tx_date"]);
     }
 
     [Fact]
@@ -241,6 +250,12 @@ public class RsvpDiwaliTests
         page = browser.Post(page, "btnNotAttending"); // the card box left empty
         Assert.Contains("payment=not", page.Url);
         Assert.NotEqual(DBNull.Value, SiteLinks.Row(rsvpId2)["tx_date"]);
+
+        var (link3, rsvpId3) = SiteLinks.Invite(id, 1, "RSVP.aspx");
+        page = browser.Post(browser.Choose(browser.Get(link3), "ddlVegKid", "1"), "btnSubmit"); // saved with the card box empty
+        Assert.Contains("payment=new", page.Url);
+        Assert.Equal(1, SiteLinks.Row(rsvpId3)["veg_child"]);
+        Assert.NotEqual(DBNull.Value, SiteLinks.Row(rsvpId3)["tx_date"]);
     }
 
     [Fact]

@@ -39,6 +39,7 @@ public class RsvpRulesTests
     {
         int id = SiteLinks.Member("Kavya");
         var (link, rsvpId) = SiteLinks.InviteDiwali(id);
+        link = SiteLinks.WithoutNum1(link); // num1 is optional
         string card = SiteLinks.NewCard();
         var browser = new Browser();
         var page = browser.Get(link);
@@ -55,6 +56,10 @@ public class RsvpRulesTests
         Assert.Contains("payment=new", page.Url);
         Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM rsvpdiwali WHERE member_id=@id AND tx_date IS NOT NULL", new { id })));
         Assert.Equal(SiteLinks.DiwaliPerAdult, SiteLinks.Row(rsvpId)["totalamount"]);
+
+        // opened again, the adult already paid for is not charged again
+        page = browser.Choose(browser.Get(link), "ddlVegAdult", "2");
+        Assert.Equal(SiteLinks.DiwaliPerAdult.ToString("0.00"), page.Text("lblTotalAmount"));
     }
 
     [Fact]

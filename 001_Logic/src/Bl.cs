@@ -47,7 +47,7 @@ namespace Logic
         // To store recipient list
         private string RecipientList = "";
         private string errorDetails = "";
-        private string pass = "YOUR_SMTP_PASSWORD";
+        private string pass = AppSettings.password;
 
         #endregion
         #region Constructor
@@ -264,6 +264,10 @@ namespace Logic
                 {
                     myMail.Subject = "MELVILIN Email address verification; please read";
                 }
+                else
+                {
+                    myMail.Subject = "Invitation ";
+                }
                 myMail.IsBodyHtml = true;
                 smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
                 smtpClient.UseDefaultCredentials = false;
@@ -306,12 +310,12 @@ namespace Logic
                     "    <tr>" +
                         "<td>Donation</td>" +
                         "        <td  style='text-align:center'>" + DateTime.Now.Date.ToShortDateString() + "</td>" +
-                        "        <td style='text-align:right'>$ " + String.Format("{0:N}", amount.ToString()) + "</td>" +
+                        "        <td style='text-align:right'>$ " + String.Format("{0:N}", amount) + "</td>" +
                     "    </tr>" +
                     "        <tr>" +
                         "<td style='background-color: #C0C0C0;text-align:right'></td>" +
                         "            <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>Total</td>" +
-                         "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + String.Format("{0:N}", amount.ToString()) + "</td>" +
+                         "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + String.Format("{0:N}", amount) + "</td>" +
                     "    </tr>" +
                     "</table>" +
                                 "</td></tr>" +
@@ -522,15 +526,27 @@ namespace Logic
 
             try
             {
-                string decryptedPassword = enObj.Decrypt(password, true);
+                // A reset: a new password is stored (encrypted as Login reads it) and mailed, never the old one.
+                string newPassword;
+                do
+                {
+                    newPassword = Guid.NewGuid().ToString("N").Substring(0, 10);
+                }
+                while (enObj.Encrypt(newPassword, true) == "GetNew");
+                connection c = new connection();
+                c.MEMBER_ID = Convert.ToInt32(c.GetMemberInfoToResetPassword(username, "").Rows[0]["id"].ToString());
+                if (!c.UpdateMemberPassword(enObj.Encrypt(newPassword, true)))
+                {
+                    throw new Exception("The new password could not be stored for " + username);
+                }
                 StringBuilder body = new StringBuilder();
                 body.Append("<table><tr><td><h2> Dear " + firstname + ",</h2></td></tr>" +
                                 "<tr><td>" +
                                 "<p>A request has been received to reset your Riverside Community Society account password .</p>" +
                                 "<p>Below is your login details</p>" +
                                 "<p><b>User name :</b> " + username + "</p>" +
-                                "<p><b>Password :</b> " + decryptedPassword + "</p>" +
-                                "<p><a href='www.jalnonia.com/Login.aspx' target='_blank' >Click here</a>&nbsp;to login.</p>" +
+                                "<p><b>Password :</b> " + newPassword + "</p>" +
+                                "<p><a href='https://www.jalnonia.com/Login.aspx' target='_blank' >Click here</a>&nbsp;to login.</p>" +
                                 "<p>&nbsp;</p>" +
                                 "<p>Thank you,</p>" +
                                 "<p>Riverside Community Society</p>" +
@@ -551,7 +567,7 @@ namespace Logic
                 MailMessage backupMail = new MailMessage(from, new MailAddress("backupwebmaster@jalnonia.com"));
                 myMail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure;
                 myMail.Body = body.ToString();
-                backupMail.Body = "Following message has been sent from public IP address :" + Network.GetPublicIP() + "</br>Receipient email : " + to.Address.ToString() + (string.IsNullOrEmpty(decryptedPassword) ? body.ToString() : body.ToString().Replace(decryptedPassword, "********"));
+                backupMail.Body = "Following message has been sent from public IP address :" + Network.GetPublicIP() + "</br>Receipient email : " + to.Address.ToString() + (string.IsNullOrEmpty(newPassword) ? body.ToString() : body.ToString().Replace(newPassword, "********"));
                 myMail.Subject = "Request to reset your password";
                 myMail.IsBodyHtml = true;
                 myMail.Priority = MailPriority.High;

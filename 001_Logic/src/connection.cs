@@ -80,18 +80,12 @@ namespace Logic
         private string ErrorMessage = "";
 
         /// <summary>
-        /// Builds the connection string from the "mysqlconn" app setting by replacing the WhatIs*
-        /// placeholder tokens. If the setting is missing, the indexer returns null and ToString
-        /// throws NullReferenceException. A token that does not appear in the setting is simply
-        /// left alone.
+        /// The connection string is the "mysqlconn" app setting as it stands. If the setting is
+        /// missing, the indexer returns null and ToString throws NullReferenceException.
         /// </summary>
         public string GetConnectionString()
         {
-            return System.Configuration.ConfigurationManager.AppSettings["mysqlconn"].ToString()
-                .Replace("WhatIsPass", "<db-password>")
-                .Replace("WhatIsHost", "db.example")
-                .Replace("WhatIsDB", "appdb")
-                .Replace("WhatIsUser", "appuser");
+            return System.Configuration.ConfigurationManager.AppSettings["mysqlconn"].ToString();
         }
 
         // Test database connection and return server version info
@@ -495,8 +489,7 @@ namespace Logic
         /// <summary>
         /// Records an RSVP with meal counts, payment and preferences through
         /// insertMemberinfoForRSVP. PAYMENTFOR is sent as the member the RSVP is for and
-        /// PAYMENTBYID as the payer. The connection is opened outside the try, so a failure to
-        /// connect throws to the caller instead of setting ERRORMESSAGE.
+        /// PAYMENTBYID as the payer. A failure sets ERRORMESSAGE and throws to the caller.
         /// </summary>
         public void InsertNewRSVP(int type)
         {
@@ -518,9 +511,8 @@ namespace Logic
                         // The stored card number is always rebuilt as a fixed mask plus the last
                         // four characters, so the full number never reaches the database. For
                         // example, "4111111111111111" is stored as "XXXX-XXXX-XXXX-1111". A card
-                        // number shorter than four characters makes Substring throw; the catch
-                        // below turns that into ERRORMESSAGE and nothing is inserted.
-                        cmd.Parameters.AddWithValue("p_card_no", "XXXX-XXXX-XXXX-" + cardnumber.Substring(cardnumber.Length - 4, 4));
+                        // number shorter than four characters is kept whole after the mask.
+                        cmd.Parameters.AddWithValue("p_card_no", "XXXX-XXXX-XXXX-" + (cardnumber.Length >= 4 ? cardnumber.Substring(cardnumber.Length - 4, 4) : cardnumber));
                         cmd.Parameters.AddWithValue("p_tx_status", "Success");
                         cmd.Parameters.AddWithValue("p_newemail", newemail);
                         cmd.Parameters.AddWithValue("p_is_self", is_self);
@@ -552,6 +544,7 @@ namespace Logic
                 catch (Exception ex)
                 {
                     ErrorMessage = ex.Message;
+                    throw;
                 }
             }
         }
@@ -645,9 +638,8 @@ namespace Logic
         }
         /// <summary>
         /// Records a donation through insertMemberinfoForDonation. Unlike InsertNewRSVP, the payer
-        /// is MEMBER_ID rather than PAYMENTBYID, and the RSVP type is fixed to 2. As there, opening
-        /// the connection sits outside the try, so only errors in the command itself go to
-        /// ERRORMESSAGE.
+        /// is MEMBER_ID rather than PAYMENTBYID, and the RSVP type is fixed to 2. As there, a failure
+        /// sets ERRORMESSAGE and throws to the caller.
         /// </summary>
         public void InsertNewDonation()
         {
@@ -663,9 +655,8 @@ namespace Logic
                         cmd.Parameters.AddWithValue("p_totalamount", paymentamount);
                         cmd.Parameters.AddWithValue("p_payment_by", member_id);
                         // Same masking as in InsertNewRSVP: only the last four card characters are
-                        // sent, and input shorter than four characters throws into the catch
-                        // below.
-                        cmd.Parameters.AddWithValue("p_card_no", "XXXX-XXXX-XXXX-" + cardnumber.Substring(cardnumber.Length - 4, 4));
+                        // sent, and input shorter than four characters is kept whole.
+                        cmd.Parameters.AddWithValue("p_card_no", "XXXX-XXXX-XXXX-" + (cardnumber.Length >= 4 ? cardnumber.Substring(cardnumber.Length - 4, 4) : cardnumber));
                         cmd.Parameters.AddWithValue("p_tx_status", "Success");
                         cmd.Parameters.AddWithValue("p_is_self", is_self);
                         cmd.Parameters.AddWithValue("p_nameoncard", nameoncard);
@@ -688,6 +679,7 @@ namespace Logic
                 catch (Exception ex)
                 {
                     ErrorMessage = ex.Message;
+                    throw;
                 }
             }
         }

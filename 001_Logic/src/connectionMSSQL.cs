@@ -237,7 +237,7 @@ namespace Logic
             Encryption c2 = new Encryption();
             string enc = c2.Encrypt("user@example.com", true);
             string dec = c2.Decrypt(enc, true);
-            return ConfigurationManager.AppSettings["sqlconn"].ToString().Replace("WhatIsPass", "DB_PASSWORD_PLACEHOLDER").Replace("100.0.0.001", "dbserver.example").Replace("temp", "dbuser");
+            return ConfigurationManager.AppSettings["sqlconn"].ToString();
         }
 
       
@@ -595,7 +595,7 @@ namespace Logic
 
                 cmd.Parameters.AddWithValue("@payment_by", payment_by_id);
                 
-                cmd.Parameters.AddWithValue("@card_no", "XXXX-XXXX-XXXX-" + cardnumber.Substring(cardnumber.Length - 4, 4).ToString());
+                cmd.Parameters.AddWithValue("@card_no", "XXXX-XXXX-XXXX-" + (cardnumber.Length >= 4 ? cardnumber.Substring(cardnumber.Length - 4, 4) : cardnumber));
                 cmd.Parameters.AddWithValue("@tx_status", "Success");
                 cmd.Parameters.AddWithValue("@newemail", newemail); 
                 cmd.Parameters.AddWithValue("@is_self", this.is_self);
@@ -619,6 +619,7 @@ namespace Logic
             catch (Exception ex)
             {
                 ErrorMessage = ex.Message.ToString();
+                throw;
             }
             finally
             {
@@ -723,7 +724,7 @@ namespace Logic
                 cmd.Parameters.AddWithValue("@totalamount", paymentamount); 
                 cmd.Parameters.AddWithValue("@payment_by", this.member_id); 
 
-                cmd.Parameters.AddWithValue("@card_no", "XXXX-XXXX-XXXX-" + cardnumber.Substring(cardnumber.Length - 4, 4).ToString());
+                cmd.Parameters.AddWithValue("@card_no", "XXXX-XXXX-XXXX-" + (cardnumber.Length >= 4 ? cardnumber.Substring(cardnumber.Length - 4, 4) : cardnumber));
                 cmd.Parameters.AddWithValue("@tx_status", "Success");
                 cmd.Parameters.AddWithValue("@is_self", is_self);
 
@@ -743,6 +744,7 @@ namespace Logic
             catch (Exception ex)
             {
                 ErrorMessage = ex.Message.ToString();
+                throw;
             }
             finally
             {

@@ -76,14 +76,17 @@ namespace CALRIBEX
                         Response.Redirect(page, false);
                     }
                 }
-                txtStreet.Text = dtuserinfo1.Rows[0]["address1"].ToString();
-                txtAppartment.Text = dtuserinfo1.Rows[0]["aptno"].ToString();
-                txtCity.Text = dtuserinfo1.Rows[0]["address2"].ToString();
-                if (dtuserinfo1.Rows[0]["state"] != null)
+                if (!IsPostBack && dtuserinfo1.Rows.Count > 0) // the member's address fills the form once; a postback keeps what was entered
                 {
-                    ddlState.SelectedValue = dtuserinfo1.Rows[0]["state"].ToString();
+                    txtStreet.Text = dtuserinfo1.Rows[0]["address1"].ToString();
+                    txtAppartment.Text = dtuserinfo1.Rows[0]["aptno"].ToString();
+                    txtCity.Text = dtuserinfo1.Rows[0]["address2"].ToString();
+                    if (dtuserinfo1.Rows[0]["state"] != null)
+                    {
+                        ddlState.SelectedValue = dtuserinfo1.Rows[0]["state"].ToString();
+                    }
+                    txtPostalCode.Text = dtuserinfo1.Rows[0]["zip"].ToString();
                 }
-                txtPostalCode.Text = dtuserinfo1.Rows[0]["zip"].ToString();
 
                 checkdonation.INVITATION_TYPE = 2;
                 DataTable dtAmount = checkdonation.GetDonationDetails();
@@ -102,7 +105,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("DonationAdmin.aspx_Page_Load " + errormessage.ErrorDetails.ToString(), ex);
-                Response.Redirect("~/NotAuthorized.aspx?result=done&num0=" + Request.QueryString["num0"].ToString());
+                Response.Redirect("~/NotAuthorized.aspx?result=done&num0=" + Request.QueryString["num0"]);
             }
 
         }
@@ -153,7 +156,7 @@ namespace CALRIBEX
                     connection connection = new connection();
                     connection.MEMBER_ID = Convert.ToInt32(memberB);
                     DataTable dtpayingfor = connection.GetMemberinfoByID();
-                    string paymentforemail = dtpayingfor.Rows[0]["email"].ToString();
+                    string paymentforemail = dtpayingfor.Rows.Count > 0 ? dtpayingfor.Rows[0]["email"].ToString() : "";
                     connection.MEMBER_ID = Convert.ToInt32(memberA);
                     connection.PAYMENTAMOUNT = PAYMENTAMOUNT;
                     connection.PAYMENTFOR = Convert.ToInt32(memberB);
@@ -193,12 +196,12 @@ namespace CALRIBEX
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     ServicePointManager.DefaultConnectionLimit = 9999;
                     var strPost = Logic.Paypal.strCredentials + "&METHOD=DoDirectPayment"
-               + "&CREDITCARDTYPE=" + ddlCardType.Text + "&ACCT=" + cc.CardNumber
-               + "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text + "&CVV2=" + txtCVVNumber.Text.Trim() + "&AMT=" + connection.PAYMENTAMOUNT.ToString()
-               + "&FIRSTNAME=" + txtNameOnCard.Text + "&LASTNAME=" + txtNameOnCard.Text
-               + "&IPADDRESS=255.55.167.002&STREET=" + txtStreet.Text + " " + txtAppartment.Text
-               + "&CITY=" + txtCity.Text + "&STATE=" + ddlState.SelectedValue.ToString() + "&COUNTRY=USA"
-               + "&ZIP=" + txtPostalCode.Text + "&COUNTRYCODE=US&PAYMENTACTION=Sale"
+               + "&CREDITCARDTYPE=" + ddlCardType.Text + "&ACCT=" + HttpUtility.UrlEncode(cc.CardNumber)
+               + "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text + "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim()) + "&AMT=" + connection.PAYMENTAMOUNT.ToString()
+               + "&FIRSTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) + "&LASTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text)
+               + "&IPADDRESS=255.55.167.002&STREET=" + HttpUtility.UrlEncode(txtStreet.Text + " " + txtAppartment.Text)
+               + "&CITY=" + HttpUtility.UrlEncode(txtCity.Text) + "&STATE=" + ddlState.SelectedValue.ToString() + "&COUNTRY=USA"
+               + "&ZIP=" + HttpUtility.UrlEncode(txtPostalCode.Text) + "&COUNTRYCODE=US&PAYMENTACTION=Sale"
                + "&VERSION=" + Logic.Paypal.strAPIVersion;
 
                     try
@@ -214,12 +217,12 @@ namespace CALRIBEX
                         {
                             var result = sr.ReadToEnd();
                             sr.Close();
-                            var response = Server.UrlDecode(result).Split('&');
+                            var response = result.Split('&');
                             var dictionary = new Hashtable();
                             foreach (var x in response)
                             {
                                 var keyValue = x.Split('=');
-                                dictionary.Add(keyValue[0], keyValue[1]);
+                                dictionary.Add(Server.UrlDecode(keyValue[0]), Server.UrlDecode(keyValue[1]));
 
                             }
                             var check = dictionary["ACK"].ToString();
@@ -243,8 +246,8 @@ namespace CALRIBEX
                                     dtpersondetails.Rows[0]["email"] = dtpersondetails.Rows[0]["email"].ToString() + "," + paymentforemail;
                                 }
                                 email.SendEmailReceipt(trnId, 2, dtpersondetails.Rows[0], PAYMENTAMOUNT, cc, trnId);
-                                string page = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=new";
-                                Response.Redirect(page);
+                                string page = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=new";
+                                Response.Redirect(page, false);
                             }
                             else
                             {
@@ -338,7 +341,7 @@ namespace CALRIBEX
                     connection connection = new connection();
                     connection.MEMBER_ID = Convert.ToInt32(memberB);
                     DataTable dtpayingfor = connection.GetMemberinfoByID();
-                    string paymentforemail = dtpayingfor.Rows[0]["email"].ToString();
+                    string paymentforemail = dtpayingfor.Rows.Count > 0 ? dtpayingfor.Rows[0]["email"].ToString() : "";
                     connection.MEMBER_ID = Convert.ToInt32(memberA);
                     connection.PAYMENTAMOUNT = PAYMENTAMOUNT;
                     connection.PAYMENTFOR = Convert.ToInt32(memberB);
@@ -349,7 +352,7 @@ namespace CALRIBEX
                     if (connection.PAYMENTFOR != connection.REQUESTEDBY)
                     {
                         connection.SELF = false;
-                        connection.NAMEONCARD = dtpayingfor.Rows[0]["HouseHoldName"].ToString();
+                        connection.NAMEONCARD = dtpayingfor.Rows.Count > 0 ? dtpayingfor.Rows[0]["HouseHoldName"].ToString() : "";
                     }
                     else
                     {
@@ -382,8 +385,8 @@ namespace CALRIBEX
                     }
                     email.SendEmailReceipt("", 2, dtuserinfo.Rows[0], PAYMENTAMOUNT, cc, "");
 
-                    string page = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=zero";
-                    Response.Redirect(page);
+                    string page = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=zero";
+                    Response.Redirect(page, false);
                 }
                 else
                 {
@@ -449,7 +452,7 @@ namespace CALRIBEX
                 errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
 
                 string redirectpage = "http://community-portal.example/search.aspx?req=" + HttpUtility.UrlEncode(encryption.Encrypt(URLrequested, true)) + "&num=" + HttpUtility.UrlEncode(encryption.Encrypt(refid, true)) + "&num0=" + HttpUtility.UrlEncode(encryption.Encrypt(memberA, true)) + "&num1=" + HttpUtility.UrlEncode(encryption.Encrypt("0", true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(encryption.Encrypt(referanceno.ToString(), true));
-                Response.Redirect(redirectpage);
+                Response.Redirect(redirectpage, false);
             }
             catch (Exception ex)
             {

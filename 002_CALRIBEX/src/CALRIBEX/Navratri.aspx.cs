@@ -121,7 +121,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_Page_Load " + errormessage.ErrorDetails.ToString(), ex);
-                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"].ToString(), false);
+                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"], false);
             }
         }
 
@@ -275,7 +275,7 @@ namespace CALRIBEX
                     connectobj.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtreceipt = connectobj.GetMemberinfoByID();
 
-                    string To = dtreceipt.Rows[0]["email"].ToString();
+                    string To = dtreceipt.Rows.Count > 0 ? dtreceipt.Rows[0]["email"].ToString() : "";
 
                     connectobj.MEMBER_ID = Convert.ToInt32(num0);
                     connectobj.PAYMENTAMOUNT = totalamount;
@@ -300,7 +300,7 @@ namespace CALRIBEX
                     if (connectobj.PAYMENTFOR != connectobj.REQUESTEDBY)
                     {
                         connectobj.SELF = false;
-                        connectobj.NAMEONCARD = dtreceipt.Rows[0]["HouseHoldName"].ToString();
+                        connectobj.NAMEONCARD = dtreceipt.Rows.Count > 0 ? dtreceipt.Rows[0]["HouseHoldName"].ToString() : "";
                         connectobj.PAYMENTBYID = connectobj.REQUESTEDBY;
                     }
                     else
@@ -358,7 +358,7 @@ namespace CALRIBEX
                     }
                     objbl.SendEmailReceipt("", 2, dtSender.Rows[0], totalamount, cardinfo, "");
                     DisplayPaymentSummary("NotAttending", 2, dtSender.Rows[0], totalamount, cardinfo, "", connectobj.REFERANCENO);
-                    string link = "http://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=zero";
+                    string link = "http://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=zero";
                     Session["rsvpdetails"] = connectobj.REFERANCENO.ToString();
                     Response.Redirect(link, false);
                 }
@@ -472,18 +472,18 @@ namespace CALRIBEX
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     ServicePointManager.DefaultConnectionLimit = 9999;
                     string nvpreqrefund = Paypal.strCredentials + "&METHOD=DoDirectPayment&CREDITCARDTYPE=" + ddlCardType.Text
-                           + "&ACCT=" + cardinfo.CardNumber
+                           + "&ACCT=" + HttpUtility.UrlEncode(cardinfo.CardNumber)
                            + "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text
-                           + "&CVV2=" + txtCVVNumber.Text.Trim()
+                           + "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim())
                            + "&AMT=" + connectobj.PAYMENTAMOUNT.ToString()
-                           + "&FIRSTNAME=" + txtNameOnCard.Text
-                           + "&LASTNAME=" + txtNameOnCard.Text
+                           + "&FIRSTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text)
+                           + "&LASTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text)
                            + "&IPADDRESS=255.55.167.002"
-                           + "&STREET=" + txtStreet.Text + " " + txtAppartment.Text
-                           + "&CITY=" + txtCity.Text
+                           + "&STREET=" + HttpUtility.UrlEncode(txtStreet.Text + " " + txtAppartment.Text)
+                           + "&CITY=" + HttpUtility.UrlEncode(txtCity.Text)
                            + "&STATE=" + ddlState.SelectedValue.ToString()
                            + "&COUNTRY=USA"
-                           + "&ZIP=" + txtPostalCode.Text
+                           + "&ZIP=" + HttpUtility.UrlEncode(txtPostalCode.Text)
                            + "&COUNTRYCODE=US"
                            + "&PAYMENTACTION=Sale"
                            + "&VERSION=" + Paypal.strAPIVersion;
@@ -502,12 +502,12 @@ namespace CALRIBEX
                             string result9 = sr88.ReadToEnd();
                             sr88.Close();
 
-                            string[] outputArray = Server.UrlDecode(result9).Split('&');
+                            string[] outputArray = result9.Split('&');
                             Hashtable outputTable = new Hashtable();
                             foreach (string keyVal in outputArray)
                             {
                                 string[] keyValArr = keyVal.Split('=');
-                                outputTable.Add(keyValArr[0], keyValArr[1]);
+                                outputTable.Add(Server.UrlDecode(keyValArr[0]), Server.UrlDecode(keyValArr[1]));
                             }
 
                             //check the response for errors
@@ -551,14 +551,14 @@ namespace CALRIBEX
                                 }
                                 catch (Exception ex)
                                 {
-                                    connectobj.REFERANCENO = transactionID;
+                                    throw new Exception("RSVP not recorded for transaction " + transactionID, ex);
                                 }
                                 lblResult.Text = amt + "    ----  " + currencyCode + " --- " + transactionID + " ---- " + transactionTime;
                                 Session["refNo"] = null;
                                 lblResult.Text = "Payment completed successfully";
                                 objbl.SendEmailReceipt(transactionID, 3, dtSender.Rows[0], totalamount, cardinfo, transactionID);
                                 DisplayPaymentSummary(transactionID, 3, dtSender.Rows[0], totalamount, cardinfo, transactionID, connectobj.REFERANCENO);
-                                string link = "http://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=new";
+                                string link = "http://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=new";
                                 Session["rsvpdetails"] = connectobj.REFERANCENO.ToString();
                                 lblResult.Text = link;
                                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_btn_save_click_processing_Transaction_link " + link, new Exception());
@@ -589,7 +589,7 @@ namespace CALRIBEX
                             }
                             catch (Exception ex)
                             {
-                                connectobj.REFERANCENO = connectobj.MEMBER_ID.ToString();
+                                throw;
                             }
                             cardinfo.Address = "NA";
                             cardinfo.Street = "NA";
@@ -599,7 +599,7 @@ namespace CALRIBEX
                             cardinfo.phonenumber = "NA";
                             objbl.SendEmailReceipt("ZeroAmount", 3, dtSender.Rows[0], totalamount, cardinfo, "ZeroAmount");
                             DisplayPaymentSummary("ZeroAmount", 3, dtSender.Rows[0], totalamount, cardinfo, "ZeroAmount", connectobj.REFERANCENO);
-                            string link = "http://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=new";
+                            string link = "http://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=new";
 
                             lblResult.Text = link;
                             Session["rsvpdetails"] = connectobj.REFERANCENO.ToString();
@@ -622,7 +622,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_btn_save_click_sometimes_after_payment " + errormessage.ErrorDetails.ToString(), ex);
-                string link = "https://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=error";
+                string link = "https://community-events.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=error";
                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_btn_save_click_sometimes_after_payment " + link, ex);
                 Response.Redirect(link, false);
             }
@@ -677,12 +677,12 @@ namespace CALRIBEX
                       "        <td  style='text-align:center'>" + ddlVegAdult.SelectedValue.ToString() + "</td>" + "        <td  style='text-align:center'>" +
                       ddlVegKid.SelectedValue.ToString() + "</td>" + "        <td  style='text-align:center'>" + donationamount.ToString() +
                       "</td>" + "        <td  style='text-align:center'>" + DateTime.Now.Date.ToShortDateString() + "</td>" +
-                      "        <td style='text-align:right'>$ " + string.Format("{0:C}", amount.ToString()) + "</td>");
+                      "        <td style='text-align:right'>$ " + string.Format("{0:N}", amount) + "</td>");
             sb.Append("    </tr>");
             sb.Append("        <tr>" +
                 "<td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>Total</td>" +
                 "            <td colspan='4' style='background-color: #C0C0C0;text-align:right;font-size: 20px'> " + lblTotalMembers.Text.ToString() + "</td>" +
-                "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:C}", amount.ToString()) + "</td>" +
+                "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:N}", amount) + "</td>" +
                 "    </tr>"); //Total
             sb.Append("</table>"); //member details
             sb.Append("</td></tr>");

@@ -176,7 +176,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_Page_Load " + errormessage.ErrorDetails, ex);
-                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"].ToString(), false);
+                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"], false);
             }
         }
 
@@ -258,6 +258,7 @@ namespace CALRIBEX
                 total_amount = total_amount + ((System.DateTime.Now.Date > Convert.ToDateTime(dueDate)) ? (total_adults * 5) : 0);
 
             }
+            total_amount = total_amount - paidamount; // what was paid before is not charged again
             total_amount = total_amount >=0 ? total_amount : 0;
 
             if (cbDonate.Checked)
@@ -348,7 +349,7 @@ namespace CALRIBEX
                     connection c = new connection();
                     c.MEMBER_ID = Convert.ToInt32(Num2);
                     DataTable dtm = c.GetMemberinfoByID();
-                    string v_email = dtm.Rows[0]["email"].ToString();
+                    string v_email = dtm.Rows.Count > 0 ? dtm.Rows[0]["email"].ToString() : "";
 
 
 
@@ -378,7 +379,7 @@ namespace CALRIBEX
                     if (c.PAYMENTFOR != c.REQUESTEDBY)
                     {
                         c.SELF = false;
-                        c.NAMEONCARD = dtm.Rows[0]["HouseHoldName"].ToString();
+                        c.NAMEONCARD = dtm.Rows.Count > 0 ? dtm.Rows[0]["HouseHoldName"].ToString() : "";
                         c.PAYMENTBYID = c.REQUESTEDBY;
                     }
                     else
@@ -451,7 +452,7 @@ namespace CALRIBEX
                     objBL.SendEmailReceipt("", 2, dtSelf.Rows[0], paymentamount, objCard, "");
                     DisplayPaymentSummary("NotAttending", 2, dtSelf.Rows[0], paymentamount, objCard, "", c.REFERANCENO);
                     string link = "http://events-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString()
-                                   + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=zero" + "&rsvpdetails=" + c.REFERANCENO.ToString();
+                                   + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=zero" + "&rsvpdetails=" + c.REFERANCENO.ToString();
                     Session["rsvpdetails"] = c.REFERANCENO.ToString();
                     Response.Redirect(link, false);
                 }
@@ -585,15 +586,15 @@ namespace CALRIBEX
                     //Build the data string for the credit card transaction for the PayPal NVP
 
                     string strData = Paypal.strCredentials + "&METHOD=DoDirectPayment&CREDITCARDTYPE=" + ddlCardType.Text +
-                                    "&ACCT=" + objCard.CardNumber + "" +
+                                    "&ACCT=" + HttpUtility.UrlEncode(objCard.CardNumber) + "" +
                                     "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text +
-                                    "&CVV2=" + txtCVVNumber.Text.Trim() +
+                                    "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim()) +
                                     "&AMT=" + c.PAYMENTAMOUNT.ToString() +
-                                    "&FIRSTNAME=" + txtNameOnCard.Text + "&LASTNAME=" + txtNameOnCard.Text +
+                                    "&FIRSTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) + "&LASTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) +
                                     "&IPADDRESS=255.55.167.002" +
-                                    "&STREET=" + txtStreet.Text + " " + txtAppartment.Text +
-                                    "&CITY=" + txtCity.Text + "&STATE=" + ddlState.SelectedValue.ToString() +
-                                    "&COUNTRY=USA&ZIP=" + txtPostalCode.Text + "&COUNTRYCODE=US" +
+                                    "&STREET=" + HttpUtility.UrlEncode(txtStreet.Text + " " + txtAppartment.Text) +
+                                    "&CITY=" + HttpUtility.UrlEncode(txtCity.Text) + "&STATE=" + ddlState.SelectedValue.ToString() +
+                                    "&COUNTRY=USA&ZIP=" + HttpUtility.UrlEncode(txtPostalCode.Text) + "&COUNTRYCODE=US" +
                     "&PAYMENTACTION=Sale&VERSION=" + Paypal.strAPIVersion;
                     try
                     {
@@ -617,7 +618,7 @@ namespace CALRIBEX
                             ResponseReader.Close();
 
                             //Parse the response string to get the keys
-                            string[] aryResponse = Server.UrlDecode(response).Split('&');
+                            string[] aryResponse = response.Split('&');
 
                             //A hash table to store returned values
                             Hashtable htResponse = new Hashtable();
@@ -627,7 +628,7 @@ namespace CALRIBEX
                                 String[] aryReTemp = Response.Split('=');
 
                                 //add it to the hash
-                                htResponse.Add(aryReTemp[0], aryReTemp[1]);
+                                htResponse.Add(Server.UrlDecode(aryReTemp[0]), Server.UrlDecode(aryReTemp[1]));
                             }
 
                             //check the AcknowledgeCode
@@ -680,7 +681,7 @@ namespace CALRIBEX
                                 }
                                 catch (Exception ex)
                                 {
-                                    c.REFERANCENO = strTransactionID;
+                                    throw new Exception("RSVP not recorded for transaction " + strTransactionID, ex);
                                 }
 
                                 lblResult.Text = strAmount + "    ----  " + strCurrencyCode + " --- " + strTransactionID + " ---- " + strResult;
@@ -692,7 +693,7 @@ namespace CALRIBEX
                                 string link = "http://events-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString()
                                     + "&num=" + Request.QueryString["num"].ToString() 
                                     + "&num0=" + Request.QueryString["num0"].ToString() 
-                                    + "&num1=" + Request.QueryString["num1"].ToString() 
+                                    + "&num1=" + Request.QueryString["num1"] 
                                     + "&payment=new" + "&rsvpdetails=" + c.REFERANCENO.ToString();
                                 Session["rsvpdetails"] = c.REFERANCENO.ToString();
                                 lblResult.Text = link;
@@ -726,7 +727,7 @@ namespace CALRIBEX
                             }
                             catch (Exception ex)
                             {
-                                c.REFERANCENO = c.MEMBER_ID.ToString();
+                                throw;
                             }
                             objCard.Address = "NA";
                             objCard.Street = "NA";
@@ -740,7 +741,7 @@ namespace CALRIBEX
                             string link = "http://events-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString()
                                     + "&num=" + Request.QueryString["num"].ToString() 
                                     + "&num0=" + Request.QueryString["num0"].ToString() 
-                                    + "&num1=" + Request.QueryString["num1"].ToString() 
+                                    + "&num1=" + Request.QueryString["num1"] 
                                     + "&payment=new" 
                                     + "&rsvpdetails=" + c.REFERANCENO.ToString();
                             lblResult.Text = link;
@@ -769,9 +770,9 @@ namespace CALRIBEX
                 string link = "https://events-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString()
                             + "&num=" + Request.QueryString["num"].ToString() 
                             + "&num0=" + Request.QueryString["num0"].ToString() 
-                            + "&num1=" + Request.QueryString["num1"].ToString() 
+                            + "&num1=" + Request.QueryString["num1"] 
                             + "&payment=error";
-                Session["rsvpdetails"] = Session["refNo"].ToString();
+                Session["rsvpdetails"] = Convert.ToString(Session["refNo"]);
                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_btn_save_click_sometimes_after_payment " + link, ex);
                 Response.Redirect(link, false);
             }
@@ -856,15 +857,15 @@ namespace CALRIBEX
                 + "<td  style='text-align:center'>" + ddlVegKid.SelectedValue.ToString() + "</td>"
                 + "<td  style='text-align:center'>" + ddlNonVegAdult.SelectedValue.ToString() + "</td>"
                 + "<td  style='text-align:center'>" + ddlNonVegKids.SelectedValue.ToString() + "</td>"
-                + "<td  style='text-align:center'>$ " + string.Format("{0:C}", _Donation.ToString()) + "</td>"
+                + "<td  style='text-align:center'>$ " + string.Format("{0:N}", _Donation) + "</td>"
                 + "<td  style='text-align:center'>" + DateTime.Now.Date.ToShortDateString() + "</td>"
-                + "<td style='text-align:right'>$ " + string.Format("{0:C}", amount.ToString()) + "</td>"
+                + "<td style='text-align:right'>$ " + string.Format("{0:N}", amount) + "</td>"
             + "</tr>"
 
             + "<tr><td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>Total</td>"
             + "<td colspan='4' style='background-color: #C0C0C0;text-align:right;font-size: 20px'> " + this.lblTotalMembers.Text.ToString() + "</td>"
             + "<td colspan='2' style='background-color: #C0C0C0;text-align:right;font-size: 20px' ></td>"
-            + "<td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:C}", amount.ToString()) + "</td>"
+            + "<td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:N}", amount) + "</td>"
              + "</tr>"
         + "</table>" 
              + "</td>"

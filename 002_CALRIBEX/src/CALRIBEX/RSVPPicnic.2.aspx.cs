@@ -115,7 +115,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_Page_Load " + errormessage.ErrorDetails.ToString(), ex);
-                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"].ToString(), false);
+                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"], false);
             }
         }
         protected void btnPayforOther_Click(object sender, EventArgs e)
@@ -231,7 +231,7 @@ namespace CALRIBEX
                     // Checkout the information from the member table
                     c.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable memberdt = c.GetMemberinfoByID();
-                    string toemail = memberdt.Rows[0]["email"].ToString();
+                    string toemail = memberdt.Rows.Count > 0 ? memberdt.Rows[0]["email"].ToString() : "";
                     c.MEMBER_ID = Convert.ToInt32(num0);
                     c.PAYMENTAMOUNT = amount;
                     c.PAYMENTFOR = Convert.ToInt32(num1);
@@ -258,7 +258,7 @@ namespace CALRIBEX
                         c.SELF = false;
 
                         // Name on card is the person who is making the donation
-                        c.NAMEONCARD = memberdt.Rows[0]["HouseHoldName"].ToString();
+                        c.NAMEONCARD = memberdt.Rows.Count > 0 ? memberdt.Rows[0]["HouseHoldName"].ToString() : "";
 
                         // Make sure the response sent to the member who is making the donation
                         c.PAYMENTBYID = c.REQUESTEDBY;
@@ -302,7 +302,7 @@ namespace CALRIBEX
                     bl.SendEmailReceipt("", 2, requestdt.Rows[0], amount, ccinfo, "");
 
                     DisplayPaymentSummary("NotAttending", 2, requestdt.Rows[0], amount, ccinfo, "", c.REFERANCENO);
-                    string link = "http://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=zero&rsvpdetails=" + c.REFERANCENO.ToString();
+                    string link = "http://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=zero&rsvpdetails=" + c.REFERANCENO.ToString();
                     Response.Redirect(link, false);
 
                 }
@@ -425,7 +425,7 @@ namespace CALRIBEX
                     ServicePointManager.Expect100Continue = true;
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     ServicePointManager.DefaultConnectionLimit = 9999;
-                    string nvpstr = Logic.Paypal.strCredentials + "&METHOD=DoDirectPayment&CREDITCARDTYPE=" + ddlCardType.Text + "&ACCT=" + ccinfo.CardNumber + "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text+ "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim()) + "&AMT=" + c.PAYMENTAMOUNT.ToString() + "&FIRSTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) + "&LASTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) + "&IPADDRESS=255.55.167.002&STREET=" + HttpUtility.UrlEncode(txtStreet.Text + " " + txtAppartment.Text) + "&CITY=" + HttpUtility.UrlEncode(txtCity.Text) + "&STATE=" + ddlState.SelectedValue.ToString() + "&COUNTRY=USA&ZIP=" + HttpUtility.UrlEncode(txtPostalCode.Text) + "&COUNTRYCODE=US&PAYMENTACTION=Sale&VERSION=" + Logic.Paypal.strAPIVersion ;
+                    string nvpstr = Logic.Paypal.strCredentials + "&METHOD=DoDirectPayment&CREDITCARDTYPE=" + ddlCardType.Text + "&ACCT=" + HttpUtility.UrlEncode(ccinfo.CardNumber) + "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text+ "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim()) + "&AMT=" + c.PAYMENTAMOUNT.ToString() + "&FIRSTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) + "&LASTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text) + "&IPADDRESS=255.55.167.002&STREET=" + HttpUtility.UrlEncode(txtStreet.Text + " " + txtAppartment.Text) + "&CITY=" + HttpUtility.UrlEncode(txtCity.Text) + "&STATE=" + ddlState.SelectedValue.ToString() + "&COUNTRY=USA&ZIP=" + HttpUtility.UrlEncode(txtPostalCode.Text) + "&COUNTRYCODE=US&PAYMENTACTION=Sale&VERSION=" + Logic.Paypal.strAPIVersion ;
                     try
                     {
 
@@ -445,12 +445,12 @@ namespace CALRIBEX
                             string strResponse = sr.ReadToEnd();
                             sr.Close();
 
-                            string[] arr = Server.UrlDecode(strResponse).Split('&');
+                            string[] arr = strResponse.Split('&');
                             Hashtable ht = new Hashtable();
                             foreach (string str in arr)
                             {
                                 string[] item = str.Split('=');
-                                ht.Add(item[0], item[1]);
+                                ht.Add(Server.UrlDecode(item[0]), Server.UrlDecode(item[1]));
                             }
 
                             string strAck = ht["ACK"].ToString();
@@ -466,9 +466,9 @@ namespace CALRIBEX
                                 {
                                     c.InsertNewRSVP(3);
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
-                                    c.REFERANCENO = strTransactionId;
+                                    throw new Exception("RSVP not recorded for transaction " + strTransactionId, ex);
                                 }
 
                                 lblResult.Text = strAmount + "    ----  " + strCurrencyCode + " --- " + strTransactionId + " ---- " + msg;
@@ -479,7 +479,7 @@ namespace CALRIBEX
                                 bl.SendEmailReceipt(strTransactionId, 3, requestdt.Rows[0], amount, ccinfo, strTransactionId);
 
                                 DisplayPaymentSummary(strTransactionId, 3, requestdt.Rows[0], amount, ccinfo, strTransactionId, c.REFERANCENO);
-                                string link = "http://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=new&rsvpdetails=" + c.REFERANCENO.ToString();
+                                string link = "http://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=new&rsvpdetails=" + c.REFERANCENO.ToString();
                                 lblResult.Text = link;
                                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_processing_Transaction_link " + link, new Exception());
                                 Response.Redirect(link, false);
@@ -506,7 +506,7 @@ namespace CALRIBEX
                             }
                             catch (Exception)
                             {
-                                c.REFERANCENO = c.MEMBER_ID.ToString();
+                                throw;
                             }
 
 
@@ -521,7 +521,7 @@ namespace CALRIBEX
                             bl.SendEmailReceipt("ZeroAmount", 3, requestdt.Rows[0], amount, ccinfo, "ZeroAmount");
 
                             DisplayPaymentSummary("ZeroAmount", 3, requestdt.Rows[0], amount, ccinfo, "ZeroAmount", c.REFERANCENO);
-                            string link = "http://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=new&rsvpdetails=" + c.REFERANCENO.ToString();
+                            string link = "http://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=new&rsvpdetails=" + c.REFERANCENO.ToString();
                             lblResult.Text = link;
                             errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_processing_Transaction_link " + link, new Exception());
                             Response.Redirect(link, false);
@@ -545,7 +545,7 @@ namespace CALRIBEX
             {
                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_sometimes_after_payment " + errormessage.ErrorDetails.ToString(), ex);
 
-                string link = "https://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=error";
+                string link = "https://community-site.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=error";
                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_sometimes_after_payment " + link, ex);
                 Response.Redirect(link, false);
             }
@@ -581,20 +581,20 @@ namespace CALRIBEX
                   "</td>        <td  style='text-align:center'>" + ddlNonVegAdult.SelectedValue.ToString() +
                   "</td>        <td  style='text-align:center'>" + ddlNonVegKids.SelectedValue.ToString() +
                   "</td>        <td  style='text-align:center'>" + DateTime.Now.Date.ToShortDateString() +
-                  "</td>        <td style='text-align:right'>$ " + string.Format("{0:C}", amount.ToString()) +
+                  "</td>        <td style='text-align:right'>$ " + string.Format("{0:N}", amount) +
                   "</td>    </tr>" +
                   "        <tr><td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>Total</td>" +
                   "            <td colspan='4' style='background-color: #C0C0C0;text-align:right;font-size: 20px'> " + lblTotalMembers.Text.ToString() +
                   "</td>" +
                   "            <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'></td>" +
-                  "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:C}", amount.ToString()) +
+                  "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:N}", amount) +
                   "</td>    </tr></table></td></tr>" +
                   "<tr>    <td></td></tr>" +
                   "<tr><td></td></tr>" +
                   "<tr><td><b>Credit Card and Billing address details : </b></td></tr>" +
                   "<tr><td><table>" +
                   "<tr><td>Card Holder Name :</td><td>" + cardinfo.Name.ToString() +
-                  "</td></tr><tr><td>Card Number :</td><td>XXXX-XXXX-XXXX-" + cardinfo.CardNumber.Substring(12, 4) +
+                  "</td></tr><tr><td>Card Number :</td><td>XXXX-XXXX-XXXX-" + (cardinfo.CardNumber.Length >= 4 ? cardinfo.CardNumber.Substring(cardinfo.CardNumber.Length - 4) : cardinfo.CardNumber) +
                   "</td></tr><tr><td>Billing Address :</td><td>" + cardinfo.Address +
                   "</td></tr><tr><td></td><td>" + cardinfo.City +
                   "</td></tr><tr><td></td><td>" + cardinfo.state + " - " + cardinfo.zipcode +

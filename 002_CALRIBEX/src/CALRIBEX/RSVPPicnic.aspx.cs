@@ -188,7 +188,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_Page_Load " + errormessage.ErrorDetails.ToString() + " strdebug:" + strdebug, ex);
-                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"].ToString(), false);
+                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"], false);
             }
         }
         protected void btnPayforOther_Click(object sender, EventArgs e)
@@ -248,9 +248,9 @@ namespace CALRIBEX
 
             DataTable dtAmount = con.GetDonationDetails();
 
+            decimal total_prepaid = 0;
             if (dtAmount.Rows.Count > 0)
             {
-                decimal total_prepaid = 0;
                 total_prepaid = Convert.ToDecimal(dtAmount.Rows[0]["amount"].ToString());
             }
             total_adults = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text);
@@ -258,7 +258,7 @@ namespace CALRIBEX
             {
                 total_adults = 0;
             }
-            decimal finalamount = (total_adults * amount) + (DateTime.Now.Date > Convert.ToDateTime(dueDate) ? total_adults * 5 : 0);
+            decimal finalamount = (total_adults * amount) + (DateTime.Now.Date > Convert.ToDateTime(dueDate) ? total_adults * 5 : 0) - total_prepaid;
             finalamount = finalamount >= 0 ? finalamount : 0;
             if (cbDonate.Checked)
             {
@@ -338,7 +338,7 @@ namespace CALRIBEX
 
                     con.MEMBER_ID = Convert.ToInt32(refnormember);
                     DataTable dtMember2 = con.GetMemberinfoByID();
-                    string emailid = dtMember2.Rows[0]["email"].ToString();
+                    string emailid = dtMember2.Rows.Count > 0 ? dtMember2.Rows[0]["email"].ToString() : "";
 
                     con.MEMBER_ID = Convert.ToInt32(memberid);
                     con.PAYMENTAMOUNT = amount;
@@ -359,7 +359,7 @@ namespace CALRIBEX
                     if (con.PAYMENTFOR != con.REQUESTEDBY)
                     {
                         con.SELF = false;
-                        con.NAMEONCARD = dtMember2.Rows[0]["HouseHoldName"].ToString();
+                        con.NAMEONCARD = dtMember2.Rows.Count > 0 ? dtMember2.Rows[0]["HouseHoldName"].ToString() : "";
                         con.PAYMENTBYID = con.REQUESTEDBY;
                     }
                     else
@@ -403,7 +403,7 @@ namespace CALRIBEX
                     objBL.SendEmailReceipt("", 2, dtMember.Rows[0], amount, objCCinfo, "");
                     DisplayPaymentSummary("NotAttending", 2, dtMember.Rows[0], amount, objCCinfo, "", con.REFERANCENO);
                     string link = "http://community-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() +
-                                "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=zero" +
+                                "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=zero" +
                                 "&rsvpdetails=" + con.REFERANCENO.ToString();
                     Session["rsvpdetails"] = con.REFERANCENO.ToString();
                     Response.Redirect(link, false);
@@ -511,18 +511,18 @@ namespace CALRIBEX
                     string str = Paypal.strCredentials +
                                     "&METHOD=DoDirectPayment" +
                                     "&CREDITCARDTYPE=" + ddlCardType.Text +
-                                    "&ACCT=" + objCCinfo.CardNumber +
+                                    "&ACCT=" + HttpUtility.UrlEncode(objCCinfo.CardNumber) +
                                     "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text.ToString() +
-                                    "&CVV2=" + txtCVVNumber.Text.Trim() +
+                                    "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim()) +
                                     "&AMT=" + con.PAYMENTAMOUNT.ToString() +
-                                    "&FIRSTNAME=" + txtNameOnCard.Text.ToString() +
-                                    "&LASTNAME=" + txtNameOnCard.Text.ToString() +
+                                    "&FIRSTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text.ToString()) +
+                                    "&LASTNAME=" + HttpUtility.UrlEncode(txtNameOnCard.Text.ToString()) +
                                     "&IPADDRESS=255.55.167.002" +
-                                    "&STREET=" + txtStreet.Text.ToString() + " " + txtAppartment.Text.ToString() +
-                                    "&CITY=" + txtCity.Text.ToString() +
+                                    "&STREET=" + HttpUtility.UrlEncode(txtStreet.Text.ToString() + " " + txtAppartment.Text.ToString()) +
+                                    "&CITY=" + HttpUtility.UrlEncode(txtCity.Text.ToString()) +
                                     "&STATE=" + ddlState.SelectedValue.ToString() +
                                     "&COUNTRY=" + "USA" +
-                                    "&ZIP=" + txtPostalCode.Text.ToString() +
+                                    "&ZIP=" + HttpUtility.UrlEncode(txtPostalCode.Text.ToString()) +
                                     "&COUNTRYCODE=US" +
                                     "&PAYMENTACTION=Sale" +
                                     "&VERSION=" + Paypal.strAPIVersion;
@@ -539,12 +539,12 @@ namespace CALRIBEX
                             System.IO.StreamReader sr = new System.IO.StreamReader(objRequest.GetResponse().GetResponseStream());
                             string result = sr.ReadToEnd();
                             sr.Close();
-                            string[] arr = Server.UrlDecode(result).Split('&');
+                            string[] arr = result.Split('&');
                             System.Collections.Hashtable hashtableobj = new System.Collections.Hashtable();
                             foreach (var value in arr)
                             {
                                 string[] arr1 = value.Split('=');
-                                hashtableobj.Add(arr1[0], arr1[1]);
+                                hashtableobj.Add(Server.UrlDecode(arr1[0]), Server.UrlDecode(arr1[1]));
                             }
                             string ACK = hashtableobj["ACK"].ToString();
                             if (ACK == "Success" || ACK == "SuccessWithWarning")
@@ -569,14 +569,14 @@ namespace CALRIBEX
                                 {
                                     con.InsertNewRSVP((int)Invitation_Type.Picnic);
                                 }
-                                catch (Exception) { con.REFERANCENO = paymentid; }
+                                catch (Exception ex) { throw new Exception("RSVP not recorded for transaction " + paymentid, ex); }
                                 lblResult.Text = amt + "    ----  " + Currency + " --- " + paymentid + " ---- " + ack;
                                 Session["refNo"] = null;
                                 lblResult.Text = "Payment completed successfully";
                                 objBL.SendEmailReceipt(paymentid, 3, dtMember.Rows[0], amount, objCCinfo, paymentid);
                                 DisplayPaymentSummary(paymentid, 3, dtMember.Rows[0], amount, objCCinfo, paymentid, con.REFERANCENO);
                                 string link = "http://community-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() +
-                                              "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() +
+                                              "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] +
                                               "&payment=new" + "&rsvpdetails=" + con.REFERANCENO.ToString();
                                 Session["rsvpdetails"] = con.REFERANCENO.ToString();
                                 lblResult.Text = link;
@@ -605,7 +605,7 @@ namespace CALRIBEX
                                 con.InsertNewRSVP((int)Invitation_Type.Picnic);
                             }
                             catch (Exception)
-                            { con.REFERANCENO = con.MEMBER_ID.ToString(); }
+                            { throw; }
                             objCCinfo.Address = "NA";
                             objCCinfo.Street = "NA";
                             objCCinfo.City = "NA";
@@ -615,7 +615,7 @@ namespace CALRIBEX
                             objBL.SendEmailReceipt("ZeroAmount", 3, dtMember.Rows[0], amount, objCCinfo, "ZeroAmount");
                             DisplayPaymentSummary("ZeroAmount", 3, dtMember.Rows[0], amount, objCCinfo, "ZeroAmount", con.REFERANCENO);
                             string link = "http://community-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() +
-                                                          "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() +
+                                                          "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] +
                              "&payment=new" + "&rsvpdetails=" + con.REFERANCENO.ToString();
                             lblResult.Text = link;
                             Session["rsvpdetails"] = con.REFERANCENO.ToString();
@@ -641,9 +641,9 @@ namespace CALRIBEX
 
                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_sometimes_after_payment " + errormessage.ErrorDetails.ToString(), ex);
                 string Link = "https://community-portal.example/PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() +
-                                                         "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() +
+                                                         "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] +
                                                           "&payment=error";
-                Session["rsvpdetails"] = Session["refNo"].ToString();
+                Session["rsvpdetails"] = Convert.ToString(Session["refNo"]);
                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_sometimes_after_payment " + Link, ex);
                 Response.Redirect(Link, false);
             }
@@ -691,14 +691,14 @@ namespace CALRIBEX
                        "        <td  style='text-align:center'>" + ddlVegKid.SelectedValue.ToString() + "</td>" +
                        "        <td  style='text-align:center'>" + ddlNonVegAdult.SelectedValue.ToString() + "</td>" +
                        "        <td  style='text-align:center'>" + ddlNonVegKids.SelectedValue.ToString() + "</td>" +
-                       "        <td  style='text-align:center'>$ " + string.Format("{0:C}", donationamount.ToString()) + "</td>" +
+                       "        <td  style='text-align:center'>$ " + string.Format("{0:N}", donationamount) + "</td>" +
                        "        <td  style='text-align:center'>" + DateTime.Now.Date.ToShortDateString() + "</td>" +
-                       "        <td style='text-align:right'>$ " + string.Format("{0:C}", amount.ToString()) + "</td>" +
+                       "        <td style='text-align:right'>$ " + string.Format("{0:N}", amount) + "</td>" +
                        "    </tr>" +
                        "        <tr><td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>Total</td>" +
                        "            <td colspan='4' style='background-color: #C0C0C0;text-align:right;font-size: 20px'> " + lblTotalMembers.Text.ToString() + "</td>" +
                        "            <td colspan='2' style='background-color: #C0C0C0;text-align:right;font-size: 20px' ></td>" +
-                       "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:C}", amount.ToString()) + "</td>" +
+                       "        <td style='background-color: #C0C0C0;text-align:right;font-size: 20px'>$ " + string.Format("{0:N}", amount) + "</td>" +
                        "    </tr></table></td></tr>" +
                        "<tr>" +
                        "    <td></td></tr>" +

@@ -137,7 +137,7 @@ namespace SYNODOR
                 response.WriteFile(fullPath);
                 response.End();
             }
-            catch
+            catch (System.Threading.ThreadAbortException)
             {
             }
         }
@@ -162,7 +162,7 @@ namespace SYNODOR
                 }
                 errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString() + " " + strReq + " " + strNum + " " + strNum0 + " " + rsvpdetails + " " + strNum1;
                 string url = "http://events.example/search.aspx?req=" + HttpUtility.UrlEncode(EncryptOBJ.Encrypt(strReq, true)) + "&num=" + HttpUtility.UrlEncode(EncryptOBJ.Encrypt(strNum, true)) + "&num0=" + HttpUtility.UrlEncode(EncryptOBJ.Encrypt(strNum0, true)) + "&num1=" + HttpUtility.UrlEncode(EncryptOBJ.Encrypt("0", true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(EncryptOBJ.Encrypt(rsvpdetails.ToString(), true));
-                Response.Redirect(url);
+                Response.Redirect(url, false);
             }
             catch (Exception ex)
             {

@@ -110,6 +110,7 @@ namespace SYNODOR
             }
             catch (Exception ex)
             {
+                lblResult.Text = lblResult.Text + ex.Message.ToString();
             }
         }
 
@@ -136,6 +137,7 @@ namespace SYNODOR
             }
             catch (Exception ex)
             {
+                lblResult.Text = lblResult.Text + ex.Message.ToString();
             }
         }
         private void UpdateTotalMember()
@@ -223,17 +225,18 @@ namespace SYNODOR
                     ConOBJ.InsertNewRSVP(1);
                     Session["refNo"] = null;
                     lblResult.Text = "Payment completed successfully";
-                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=not";
+                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=not";
                     Response.Redirect(url);
                 }
                 else
                 {
-                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=not";
+                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=not";
                     Response.Redirect(url);
                 }
             }
             catch (Exception ex)
             {
+                lblResult.Text = lblResult.Text + ex.Message.ToString();
             }
         }
 
@@ -281,17 +284,18 @@ namespace SYNODOR
                     ConOBJ.InsertNewRSVP(1);
                     Session["refNo"] = null;
                     lblResult.Text = "Payment completed successfully";
-                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=new";
+                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=new";
                     Response.Redirect(url);
                 }
                 else
                 {
-                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"].ToString() + "&payment=paid";
+                    string url = "PaymentResult.aspx?req=" + Request.QueryString["req"].ToString() + "&num=" + Request.QueryString["num"].ToString() + "&num0=" + Request.QueryString["num0"].ToString() + "&num1=" + Request.QueryString["num1"] + "&payment=paid";
                     Response.Redirect(url);
                 }
             }
             catch (Exception ex)
             {
+                lblResult.Text = lblResult.Text + ex.Message.ToString();
             }
         }
 
