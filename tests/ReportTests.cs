@@ -140,6 +140,7 @@ public class ReportTests
         Assert.Contains(rsvp.ToString(), grid);
         Assert.Contains(gift.ToString(), grid);
         Assert.Contains("XXXX-XXXX-XXXX-1111", grid);
+        Assert.Contains("/NotAuthorized.aspx?result=error", browser.Get("AllTransactions.aspx").Url); // no member number
 
         page = browser.Get(links.First(l => l.Contains("/ManageUserProfile.aspx?num=")));
         Assert.Equal("Welcome Uma " + family, page.Text("lblHouseHoldName"));
@@ -199,12 +200,12 @@ public class ReportTests
         Answer(self, 2, amount: 25);
         Answer(other, 2, amount: 15, paidBy: self);
         Answer(free, 2);
-        AnsweredOn(Answer(old, 2, amount: 50), "2016-12-31");
+        AnsweredOn(Answer(old, 2, amount: 50), "2024-12-31");
         Answer(self, 21, vadults: 2, amount: 20);
 
         string Names(Page p) => string.Join(",", Rows(p).Skip(1).SkipLast(1).Select(r => r[1].Split(' ')[0]).Order());
         var page = Report("paymentreport.aspx", family, "2");
-        Assert.Equal("Fred,Ola,Sam", Names(page));  // 2017 or later
+        Assert.Equal("Fred,Ola,Sam", Names(page));  // 2025 or later, as the RSVP report
         Assert.Equal(new[] { "Total", "3", "0", "0", "$0.00", "$40.00", "$40.00" }, Footer(page));
         Assert.Equal("Ola", Names(Report("paymentreport.aspx", family, "2", "chkPaidByOthers")));
         Assert.Equal("Ola,Sam", Names(Report("paymentreport.aspx", family, "2", "chkIsPaid")));

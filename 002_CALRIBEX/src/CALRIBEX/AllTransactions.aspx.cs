@@ -44,7 +44,8 @@ namespace CALRIBEX
             }
             catch (Exception ex)
             {
-
+                new Logic.BL("AllTransactions.aspx").SendEmailErrorMessage("AllTransactions.aspx_Page_Load", ex);
+                Response.Redirect("~/NotAuthorized.aspx?result=error", false);
             }
         }
     }

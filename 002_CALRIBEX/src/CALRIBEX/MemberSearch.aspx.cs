@@ -41,7 +41,7 @@ namespace CALRIBEX
             }
             catch (Exception ex)
             {
-
+                lblInformation.Text = ex.Message;
             }
         }
 
@@ -117,6 +117,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 Exception innerException = ex.InnerException;
+                ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Error while processing your request. Please try again.')", true);
             }
 
         }

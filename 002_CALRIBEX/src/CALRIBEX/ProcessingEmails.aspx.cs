@@ -59,7 +59,7 @@ namespace CALRIBEX
             catch (Exception ex)
             {
                 errormessage.SendEmailErrorMessage("ProcessingEmails.aspx_Page_Load " + errormessage.ErrorDetails.ToString() + " strdebug:" , ex);
-                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"].ToString(), false);
+                Response.Redirect("~/NotAuthorized.aspx?result=error&num0=" + Request.QueryString["num0"], false);
             }
         }
     }

@@ -61,8 +61,9 @@ namespace CALRIBEX
                 gvResult.DataBind();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                lblSearchResult.Text = ex.Message;
             }
         }
     }

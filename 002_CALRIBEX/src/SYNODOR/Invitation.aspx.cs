@@ -23,7 +23,8 @@ namespace SYNODOR
             {
                 Logic.connection ConOBJ = new Logic.connection();
                 DataTable dt = ConOBJ.GetEmailList();
-                cbListMembers.DataSource = dt.Select("is_valid = true").CopyToDataTable();
+                DataRow[] valid = dt.Select("is_valid = true");
+                cbListMembers.DataSource = valid.Length > 0 ? valid.CopyToDataTable() : dt.Clone();
                 cbListMembers.DataTextField = "email_display";
                 cbListMembers.DataValueField = "email";
                 cbListMembers.DataBind();

@@ -37,7 +37,7 @@ namespace SYNODOR
                 DataTable dtMemberSearch = _con.SearchMember();
                 Encryption a = new Encryption();
                 string finalresult = "";
-                if (Request.QueryString["req"] != null || Request.QueryString["num"] != null || Request.QueryString["num0"] != null || Request.QueryString["num1"] != null || Request.QueryString["rsvpdetails"] != null)
+                if (Request.QueryString["req"] != null && Request.QueryString["num"] != null && Request.QueryString["num0"] != null && Request.QueryString["num1"] != null && Request.QueryString["rsvpdetails"] != null)
                 {
                     string MemberID = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                     string spouseId = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
@@ -113,6 +113,7 @@ namespace SYNODOR
             catch (Exception ex)
             {
                 Exception error = ex.InnerException;
+                lblSearchResult.Text = ex.Message;
             }
 
         }

@@ -38,7 +38,7 @@ namespace SYNODOR
             {
                 NAME = txtMember.Text,
                 PAYMENTTYPE = Convert.ToInt32(ddlPaymentType.SelectedValue),
-                SELECTEDYEAR = 2017,
+                SELECTEDYEAR = 2025,
                 INVITATION_TYPE=Convert.ToInt32(ddlPaymentType.SelectedValue)
             };
             System.Data.DataTable dt = ConOBJ.GetPaymentReport(chkPaidByOthers.Checked, chkIsPaid.Checked);

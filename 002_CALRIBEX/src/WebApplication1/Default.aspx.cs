@@ -44,7 +44,7 @@ namespace WebApplication1
             string path = HttpContext.Current.Server.MapPath(string.Format("~/App_Data/States/{0}.xml", country_code));
             if (!File.Exists(path))
             {
-                return null;
+                return new Dictionary<string, string>();
             }
             var xml = new XmlDocument();
             xml.Load(path);
