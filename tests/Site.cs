@@ -204,7 +204,7 @@ public static class Db
     /// <summary>
     /// A new member with a unique name and email; returns its id. The site's Encrypt gives "GetNew" for a text
     /// whose cipher holds a '+', and links made for such an id or refno are dead: skip those, as a real member
-    /// list would simply have other numbers.
+    /// list would simply have other numbers. Member 13 is skipped too: the member searches leave that id out.
     /// </summary>
     public static int AddMember(string fname, string lname = "Tester", string state = "MA", int roleid = 2,
         string fname2 = "", bool valid = true, string username = null, string password = null)
@@ -219,7 +219,7 @@ public static class Db
                     @refno, @roleid, @valid, @username, @upid)",
                 new { fname, fname2, lname, email = $"{fname.ToLower()}.{n}@example.com", state, refno = n, roleid, valid,
                     username, upid = password == null ? null : Crypto.Encrypt(password) });
-            if (!Crypto.Encrypt(id.ToString()).Contains('+')) return id;
+            if (id != 13 && !Crypto.Encrypt(id.ToString()).Contains('+')) return id;
             Exec("DELETE FROM memberinfo WHERE id=@id", new { id });
         }
     }
