@@ -41,14 +41,14 @@ namespace Logic
         public void RequestForReset(string guid_password)
         {
             MySqlConnection cn = GetConnection();
-            MySqlCommand OleDbCmd = null;
+            MySqlCommand cmd = null;
             try
             {
-                OleDbCmd = new MySqlCommand("SP_RequestForReset", cn);
-                OleDbCmd.CommandTimeout = 120;
-                OleDbCmd.CommandType = CommandType.StoredProcedure;
-                OleDbCmd.Parameters.Add(new MySqlParameter("@guid_password", Convert.ToString(guid_password)));
-                OleDbCmd.ExecuteNonQuery();
+                cmd = new MySqlCommand("SP_RequestForReset", cn);
+                cmd.CommandTimeout = 120;
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Parameters.Add(new MySqlParameter("@guid_password", Convert.ToString(guid_password)));
+                cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -56,8 +56,8 @@ namespace Logic
             }
             finally
             {
-                if (OleDbCmd != null)
-                    OleDbCmd.Dispose();
+                if (cmd != null)
+                    cmd.Dispose();
                 if (cn != null)
                     cn.Close();
             }
@@ -66,14 +66,14 @@ namespace Logic
         public void RequestFromThisUser(string guid_password)
         {
             MySqlConnection cn = GetConnection();
-            MySqlCommand OleDbCmd = null;
+            MySqlCommand cmd = null;
             try
             {
-                OleDbCmd = new MySqlCommand("SP_RequestFromThisUser", cn);
-                OleDbCmd.CommandTimeout = 120;
-                OleDbCmd.CommandType = CommandType.StoredProcedure;
-                OleDbCmd.Parameters.Add(new MySqlParameter("@guid_password", Convert.ToString(guid_password)));
-                OleDbCmd.ExecuteNonQuery();
+                cmd = new MySqlCommand("SP_RequestFromThisUser", cn);
+                cmd.CommandTimeout = 120;
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Parameters.Add(new MySqlParameter("@guid_password", Convert.ToString(guid_password)));
+                cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -81,8 +81,8 @@ namespace Logic
             }
             finally
             {
-                if (OleDbCmd != null)
-                    OleDbCmd.Dispose();
+                if (cmd != null)
+                    cmd.Dispose();
                 if (cn != null)
                     cn.Close();
             }
@@ -90,16 +90,16 @@ namespace Logic
         public void UpdatePassword(string guid_password, string passwordEncrypted)
         {
             MySqlConnection cn = GetConnection();
-            MySqlCommand OleDbCmd = null;
+            MySqlCommand cmd = null;
             try
             {
-                OleDbCmd = new MySqlCommand("SP_UpdatePassword", cn);
-                OleDbCmd.CommandTimeout = 120;
-                OleDbCmd.CommandType = CommandType.StoredProcedure;
-                OleDbCmd.Parameters.Add(new MySqlParameter("@guid_password", Convert.ToString(guid_password)));
-                OleDbCmd.Parameters.Add(new MySqlParameter("@password", Convert.ToString(passwordEncrypted)));
+                cmd = new MySqlCommand("SP_UpdatePassword", cn);
+                cmd.CommandTimeout = 120;
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Parameters.Add(new MySqlParameter("@guid_password", Convert.ToString(guid_password)));
+                cmd.Parameters.Add(new MySqlParameter("@password", Convert.ToString(passwordEncrypted)));
 
-                OleDbCmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -107,8 +107,8 @@ namespace Logic
             }
             finally
             {
-                if (OleDbCmd != null)
-                    OleDbCmd.Dispose();
+                if (cmd != null)
+                    cmd.Dispose();
 
                 if (cn != null)
                     cn.Close();

@@ -177,7 +177,6 @@ namespace Logic
         }
         public void SendEmailInviteFromWebPage(string Link, DataRow[] dr, int invitaionType)
         {
-            Encryption enObj = new Encryption();
             connection c = new connection();
             c.MEMBER_ID = Convert.ToInt32(dr[0]["id"].ToString());
             c.LINK = dr[0]["link"].ToString();
@@ -291,8 +290,6 @@ namespace Logic
         }
         public void SendEmailReceipt(string Link, int PaymentFor, DataRow dr, double amount, global::CCInformation cardinfo, string transactionid)
         {
-            Encryption enObj = new Encryption();
-
             try
             {
                 StringBuilder body = new StringBuilder();
@@ -386,8 +383,6 @@ namespace Logic
 
         public void SendEmailErrorMessage(string message, Exception ex)
         {
-            Encryption enObj = new Encryption();
-
             try
             {
                 StringBuilder body = new StringBuilder();
@@ -453,8 +448,6 @@ namespace Logic
 
         public void SendEmailPaymentDetails(string TransactionID, DataRow dr)
         {
-            Encryption enObj = new Encryption();
-
             try
             {
                 StringBuilder body = new StringBuilder();

@@ -404,7 +404,7 @@ namespace Logic
         /// </summary>
         public string GetNewRSVPID1()
         {
-            string paymentStaus = "";
+            string rsvpId = "";
 
             using (MySqlConnection sqlconn = new MySqlConnection(GetConnectionString()))
             using (MySqlCommand cmd = new MySqlCommand("getNewRSVPID", sqlconn))
@@ -416,9 +416,9 @@ namespace Logic
                 cmd.Parameters.Add(returnParam);
                 sqlconn.Open();
                 cmd.ExecuteNonQuery();
-                paymentStaus = cmd.Parameters["p_ReferenceNo"].Value.ToString();
+                rsvpId = cmd.Parameters["p_ReferenceNo"].Value.ToString();
             }
-            return paymentStaus;
+            return rsvpId;
 
 
         }
