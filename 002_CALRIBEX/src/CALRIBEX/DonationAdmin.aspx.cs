@@ -23,26 +23,26 @@ namespace CALRIBEX
                 Encryption encryption = new Encryption();
 
 
-                String URLrequested = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                String req = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                 String refid = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                String memberA = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                String num0 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                 String referanceno = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
 
-                string memberB = "";
+                string num1 = "";
                 Session["refNo"] = Convert.ToInt32(referanceno);
                 lblResult.Text = "";
                 try
                 {
-                    memberB = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception ex)
                 {
-                    memberB = "0";
+                    num1 = "0";
                     lblResult.Text = lblResult.Text + ex.Message.ToString();
                 }
-                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
+                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + req + " " + refid + " " + num0 + " " + referanceno + " " + num1;
 
-                checkdonation.MEMBER_ID = Convert.ToInt32(memberA);
+                checkdonation.MEMBER_ID = Convert.ToInt32(num0);
                 DataTable dtuserinfo1 = checkdonation.GetMemberinfoByID();
                 if (dtuserinfo1.Rows.Count > 0)
                 {
@@ -52,7 +52,7 @@ namespace CALRIBEX
                 {
                     lblWelcomeMember.Text = "";
                 }
-                checkdonation.MEMBER_ID = Convert.ToInt32(memberB);
+                checkdonation.MEMBER_ID = Convert.ToInt32(num1);
                 DataTable dtpayingfor = checkdonation.GetMemberinfoByID();
                 if (dtpayingfor.Rows.Count > 0)
                 {
@@ -120,22 +120,22 @@ namespace CALRIBEX
                 {
                     Encryption encryption = new Encryption();
 
-                    string URLrequested = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string req = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                     string refid = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string memberA = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string num0 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string referanceno = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
 
-                    string memberB = "";
+                    string num1 = "";
                     try
                     {
-                        memberB = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception)
                     {
-                        memberB = "0";
+                        num1 = "0";
                     }
 
-                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
+                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + req + " " + refid + " " + num0 + " " + referanceno + " " + num1;
 
                     double PAYMENTAMOUNT = 0;
 
@@ -154,14 +154,14 @@ namespace CALRIBEX
                     }
 
                     connection connection = new connection();
-                    connection.MEMBER_ID = Convert.ToInt32(memberB);
+                    connection.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtpayingfor = connection.GetMemberinfoByID();
                     string paymentforemail = dtpayingfor.Rows.Count > 0 ? dtpayingfor.Rows[0]["email"].ToString() : "";
-                    connection.MEMBER_ID = Convert.ToInt32(memberA);
+                    connection.MEMBER_ID = Convert.ToInt32(num0);
                     connection.PAYMENTAMOUNT = PAYMENTAMOUNT;
-                    connection.PAYMENTFOR = Convert.ToInt32(memberB);
+                    connection.PAYMENTFOR = Convert.ToInt32(num1);
                     connection.CARDNUMBER = txtCardNumber.Text;
-                    connection.REQUESTEDBY = Convert.ToInt32(memberA);
+                    connection.REQUESTEDBY = Convert.ToInt32(num0);
                     connection.NEWEMAIL = txtNewEmail.Text.Trim();
                     if (connection.PAYMENTFOR != connection.REQUESTEDBY)
                     {
@@ -174,8 +174,7 @@ namespace CALRIBEX
                     connection.NAMEONCARD = txtNameOnCard.Text;
                     connection.REFERANCENO = Session["refNo"].ToString();
                     connection.USERCOMMENT = txtcomments.Text.ToString();
-                    DataTable dtpersondetails = new DataTable();
-                    dtpersondetails = connection.GetMemberinfoByID();
+                    DataTable dtpersondetails = connection.GetMemberinfoByID();
 
                     BL email = new BL("");
                     CCInformation cc = new CCInformation();
@@ -188,8 +187,6 @@ namespace CALRIBEX
                     cc.state = ddlState.Text.ToString();
                     cc.zipcode = txtPostalCode.Text.ToString();
                     cc.phonenumber = txtPhoneNumber.Text.ToString();
-
-                    var serverProcess = Logic.Paypal.strNVPSandboxServer;
 
 
                     ServicePointManager.Expect100Continue = true;
@@ -206,7 +203,7 @@ namespace CALRIBEX
 
                     try
                     {
-                        var objRequest = (HttpWebRequest)WebRequest.Create(serverProcess);
+                        var objRequest = (HttpWebRequest)WebRequest.Create(Logic.Paypal.strNVPSandboxServer);
                         objRequest.Method = "POST";
 
                         var myWriter = new StreamWriter(objRequest.GetRequestStream());
@@ -251,9 +248,9 @@ namespace CALRIBEX
                             }
                             else
                             {
-                                var strErrCode = "Error: " + dictionary["L_LONGMESSAGE0"].ToString();
-                                var strErrMsg = "Error code: " + dictionary["L_ERRORCODE0"].ToString();
-                                email.SendEmailErrorMessage(strErrCode + " - " + strErrMsg, new Exception());
+                                var strErrMsg = "Error: " + dictionary["L_LONGMESSAGE0"].ToString();
+                                var strErrCode = "Error code: " + dictionary["L_ERRORCODE0"].ToString();
+                                email.SendEmailErrorMessage(strErrMsg + " - " + strErrCode, new Exception());
                                 errormessage.SendEmailErrorMessage("DonationAdmin.aspx.btnSave_Click_Processing_Payment " + errormessage.ErrorDetails.ToString(), new Exception());
                                 ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "Error", "alert('" + Logic.Paypal.GetErrorMessageDeails(dictionary["L_ERRORCODE0"].ToString()) + "');", true);
                             }
@@ -287,22 +284,22 @@ namespace CALRIBEX
         {
             Encryption encryption = new Encryption();
 
-            string URLrequested = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+            string req = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
             string refid = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-            string memberA = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+            string num0 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
             string referanceno = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
 
-            string memberB = "";
+            string num1 = "";
             try
             {
-                memberB = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                num1 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
             }
             catch (Exception)
             {
-                memberB = "0";
+                num1 = "0";
             }
 
-            errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
+            errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + req + " " + refid + " " + num0 + " " + referanceno + " " + num1;
 
         }
 
@@ -320,33 +317,33 @@ namespace CALRIBEX
                 {
                     Encryption encryption = new Encryption();
 
-                    string URLrequested = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string req = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                     string refid = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string memberA = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string num0 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string referanceno = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
 
-                    string memberB = "";
+                    string num1 = "";
                     try
                     {
-                        memberB = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception)
                     {
-                        memberB = "0";
+                        num1 = "0";
                     }
 
-                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
+                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + req + " " + refid + " " + num0 + " " + referanceno + " " + num1;
 
                     double PAYMENTAMOUNT = 0;
                     connection connection = new connection();
-                    connection.MEMBER_ID = Convert.ToInt32(memberB);
+                    connection.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtpayingfor = connection.GetMemberinfoByID();
                     string paymentforemail = dtpayingfor.Rows.Count > 0 ? dtpayingfor.Rows[0]["email"].ToString() : "";
-                    connection.MEMBER_ID = Convert.ToInt32(memberA);
+                    connection.MEMBER_ID = Convert.ToInt32(num0);
                     connection.PAYMENTAMOUNT = PAYMENTAMOUNT;
-                    connection.PAYMENTFOR = Convert.ToInt32(memberB);
+                    connection.PAYMENTFOR = Convert.ToInt32(num1);
                     connection.CARDNUMBER = "0000000000000000";
-                    connection.REQUESTEDBY = Convert.ToInt32(memberA);
+                    connection.REQUESTEDBY = Convert.ToInt32(num0);
                     connection.NEWEMAIL = txtNewEmail.Text.Trim();
                     DataTable dtuserinfo = connection.GetMemberinfoByID();
                     if (connection.PAYMENTFOR != connection.REQUESTEDBY)
@@ -435,23 +432,23 @@ namespace CALRIBEX
             {
                 Encryption encryption = new Encryption();
 
-                string URLrequested = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string req = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                 string refid = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                string memberA = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                string num0 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                 string referanceno = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                string memberB = "";
+                string num1 = "";
                 try
                 {
-                    memberB = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception)
                 {
-                    memberB = "0";
+                    num1 = "0";
                 }
 
-                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
+                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + req + " " + refid + " " + num0 + " " + referanceno + " " + num1;
 
-                string redirectpage = "http://community-portal.example/search.aspx?req=" + HttpUtility.UrlEncode(encryption.Encrypt(URLrequested, true)) + "&num=" + HttpUtility.UrlEncode(encryption.Encrypt(refid, true)) + "&num0=" + HttpUtility.UrlEncode(encryption.Encrypt(memberA, true)) + "&num1=" + HttpUtility.UrlEncode(encryption.Encrypt("0", true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(encryption.Encrypt(referanceno.ToString(), true));
+                string redirectpage = "http://community-portal.example/search.aspx?req=" + HttpUtility.UrlEncode(encryption.Encrypt(req, true)) + "&num=" + HttpUtility.UrlEncode(encryption.Encrypt(refid, true)) + "&num0=" + HttpUtility.UrlEncode(encryption.Encrypt(num0, true)) + "&num1=" + HttpUtility.UrlEncode(encryption.Encrypt("0", true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(encryption.Encrypt(referanceno.ToString(), true));
                 Response.Redirect(redirectpage, false);
             }
             catch (Exception ex)

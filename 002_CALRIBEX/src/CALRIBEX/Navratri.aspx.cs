@@ -471,7 +471,7 @@ namespace CALRIBEX
                     ServicePointManager.Expect100Continue = true;
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     ServicePointManager.DefaultConnectionLimit = 9999;
-                    string nvpreqrefund = Paypal.strCredentials + "&METHOD=DoDirectPayment&CREDITCARDTYPE=" + ddlCardType.Text
+                    string strPost = Paypal.strCredentials + "&METHOD=DoDirectPayment&CREDITCARDTYPE=" + ddlCardType.Text
                            + "&ACCT=" + HttpUtility.UrlEncode(cardinfo.CardNumber)
                            + "&EXPDATE=" + ddlExpirtMonth.SelectedValue.ToString() + ddlExpirtYear.Text
                            + "&CVV2=" + HttpUtility.UrlEncode(txtCVVNumber.Text.Trim())
@@ -491,18 +491,18 @@ namespace CALRIBEX
                     {
                         if (connectobj.PAYMENTAMOUNT > 0)
                         {
-                            HttpWebRequest reqRefund = (HttpWebRequest)WebRequest.Create(Paypal.strNVPSandboxServer);
-                            reqRefund.Method = "POST";
-                            StreamWriter myWriterRefund = new StreamWriter(reqRefund.GetRequestStream());
-                            myWriterRefund.Write(nvpreqrefund);
-                            myWriterRefund.Close();
+                            HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(Paypal.strNVPSandboxServer);
+                            objRequest.Method = "POST";
+                            StreamWriter myWriter = new StreamWriter(objRequest.GetRequestStream());
+                            myWriter.Write(strPost);
+                            myWriter.Close();
 
-                            HttpWebResponse wresRefund = (HttpWebResponse)reqRefund.GetResponse();
-                            StreamReader sr88 = new StreamReader(reqRefund.GetResponse().GetResponseStream());
-                            string result9 = sr88.ReadToEnd();
-                            sr88.Close();
+                            HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse();
+                            StreamReader sr = new StreamReader(objRequest.GetResponse().GetResponseStream());
+                            string result = sr.ReadToEnd();
+                            sr.Close();
 
-                            string[] outputArray = result9.Split('&');
+                            string[] outputArray = result.Split('&');
                             Hashtable outputTable = new Hashtable();
                             foreach (string keyVal in outputArray)
                             {
@@ -519,7 +519,7 @@ namespace CALRIBEX
                                 string amt = outputTable["AMT"].ToString();
                                 string currencyCode = outputTable["CURRENCYCODE"].ToString();
                                 string transactionID = outputTable["TRANSACTIONID"].ToString();
-                                string transactionTime = "Thank you, your order for: $" + amt + " " + currencyCode + " has been processed.";
+                                string msg = "Thank you, your order for: $" + amt + " " + currencyCode + " has been processed.";
                                 connectobj.TRANSACTIONID = transactionID;
                                 connectobj.NEWEMAIL = txtNewEmail.Text;
                                 if (cbDonate.Checked == true)
@@ -553,7 +553,7 @@ namespace CALRIBEX
                                 {
                                     throw new Exception("RSVP not recorded for transaction " + transactionID, ex);
                                 }
-                                lblResult.Text = amt + "    ----  " + currencyCode + " --- " + transactionID + " ---- " + transactionTime;
+                                lblResult.Text = amt + "    ----  " + currencyCode + " --- " + transactionID + " ---- " + msg;
                                 Session["refNo"] = null;
                                 lblResult.Text = "Payment completed successfully";
                                 objbl.SendEmailReceipt(transactionID, 3, dtSender.Rows[0], totalamount, cardinfo, transactionID);
@@ -568,11 +568,11 @@ namespace CALRIBEX
                             //Otherwise, Transaction Failed
                             else
                             {
-                                string strErr1 = "Error: " + outputTable["L_LONGMESSAGE0"].ToString();
-                                string strErr2 = "Error code: " + outputTable["L_ERRORCODE0"].ToString();
-                                objbl.SendEmailErrorMessage(strErr1 + " - " + strErr2, new Exception());
+                                string strErrMsg = "Error: " + outputTable["L_LONGMESSAGE0"].ToString();
+                                string strErrCode = "Error code: " + outputTable["L_ERRORCODE0"].ToString();
+                                objbl.SendEmailErrorMessage(strErrMsg + " - " + strErrCode, new Exception());
                                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_btn_save_click_processing_Transaction " + errormessage.ErrorDetails.ToString(), new Exception());
-                                lblResult.Text = strErr1 + "    ----  " + strErr2;
+                                lblResult.Text = strErrMsg + "    ----  " + strErrCode;
 
                                 ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "Error", "alert('" + Paypal.GetErrorMessageDeails(outputTable["L_ERRORCODE0"].ToString().Trim()) + "');", true);
                             }
@@ -701,7 +701,6 @@ namespace CALRIBEX
             sb.Append("<tr><td>" + "</td><td>" + cardinfo.state + " - " + cardinfo.zipcode + "</td></tr></table>");
             sb.Append("</td></tr>");
             sb.Append("</table>"); //end table
-            Encryption enc = new Encryption();
 
             File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), sb.ToString());
         }

@@ -18,23 +18,23 @@ namespace CALRIBEX
             try
             {
                 Encryption encryption = new Encryption();
-                string URLrequested = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string req = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                 string refid = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                string memberA = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                string num0 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                 string referanceno = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                string memberB = "";
+                string num1 = "";
                 string folder = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["folder"].ToString()), true);
                 try
                 {
-                    memberB = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = encryption.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception)
                 {
-                    memberB = "0";
+                    num1 = "0";
                 }
-                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + URLrequested + " " + refid + " " + memberA + " " + referanceno + " " + memberB;
+                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString().ToString() + " " + req + " " + refid + " " + num0 + " " + referanceno + " " + num1;
 
-                verifyemails.MEMBER_ID = Convert.ToInt32(memberA);
+                verifyemails.MEMBER_ID = Convert.ToInt32(num0);
                 Session["refNo"] = Convert.ToInt32(referanceno);
                 DataTable dtuserinfo = verifyemails.GetMemberinfoByID();
                 if (dtuserinfo.Rows.Count > 0)

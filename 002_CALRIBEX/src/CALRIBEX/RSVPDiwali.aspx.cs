@@ -36,34 +36,34 @@ namespace CALRIBEX
                 log += "start try ";
                 Encryption enc = new Encryption();
                 log += " emailid";
-                string newReq = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string req = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
 
                 log += " num";
-                string Member0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                string num = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
 
                 log += " num0";
-                string Member1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                string num0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
 
                 log += " rsvpid";
                 string refno = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                string Num2 = "";
+                string num1 = "";
 
                 //Disable No attending  if not attending checkbox is not checked
                 this.btnNotAttending.Enabled =cbNoAttendie.Checked;
                 try
                 {
-                    Num2 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception ex)
                 {
                     log += " set default num1 to 0 ";
-                    Num2 = "0";
+                    num1 = "0";
                 }
 
-                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + System.DateTime.Now.ToLongDateString() + " " + newReq + " " + Member0 + " " + Member1 + " " + refno + " " + Num2;
+                errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + System.DateTime.Now.ToLongDateString() + " " + req + " " + num + " " + num0 + " " + refno + " " + num1;
 
                 log += " converting member id num0";
-                myconn.MEMBER_ID = Convert.ToInt32(Member1);
+                myconn.MEMBER_ID = Convert.ToInt32(num0);
                 Session["refNo"] = Convert.ToInt32(refno);
 
                 DataTable dt = myconn.GetMemberinfoByID();
@@ -84,7 +84,7 @@ namespace CALRIBEX
                     this.lblWelcomeMember.Text = "";
                 }
                 log += " converting num1 ";
-                myconn.MEMBER_ID = Convert.ToInt32(Num2);
+                myconn.MEMBER_ID = Convert.ToInt32(num1);
                 log += " Setting member info ";
                 DataTable memberInfo = myconn.GetMemberinfoByID();
 
@@ -123,7 +123,7 @@ namespace CALRIBEX
                 //Now check how many people are coming for whom the amount is being paid 
                 //Probably rsvp entered by someone but donation rsvp to be pooled by other person 
                 myconn.GetTransactionDetails();
-                myconn.MEMBER_ID = Convert.ToInt32(Member1);
+                myconn.MEMBER_ID = Convert.ToInt32(num0);
                 DataRow[] drs = myconn.GetLinkinfoByMemberID().Tables[0].Select("rsvp_type=21");
                 
                 if (drs.Count() > 0)
@@ -138,7 +138,7 @@ namespace CALRIBEX
 
                 //Now based on number of people set the displaya
 
-                myconn.MEMBER_ID = Convert.ToInt32(Member1);
+                myconn.MEMBER_ID = Convert.ToInt32(num0);
                 myconn.INVITATION_TYPE = 21; //Diwali
                 DataTable dt1 = myconn.GetDonationDetails();
 
@@ -165,7 +165,7 @@ namespace CALRIBEX
                     this.lblDonationAmount.Text = "User is not registered yet. Please contact Administrator";
                 }
 
-                myconn.MEMBER_ID = Convert.ToInt32(Num2);
+                myconn.MEMBER_ID = Convert.ToInt32(num1);
 
                 if (!IsPostBack)
                 {
@@ -187,9 +187,9 @@ namespace CALRIBEX
             try
             {
                 Encryption enc = new Encryption();
-                string newReq = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                string Member0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                string Member1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                string req = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string num = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                string num0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                 string refno = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
                 try{
                     enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
@@ -197,9 +197,9 @@ namespace CALRIBEX
                 catch(Exception ex){}
 
                 string link = "http://events-portal.example/search.aspx?req=" 
-                    + System.Web.HttpUtility.UrlEncode(enc.Encrypt(newReq, true)) + "&num="
-                    + System.Web.HttpUtility.UrlEncode(enc.Encrypt(Member0, true)) + "&num0="
-                    + System.Web.HttpUtility.UrlEncode(enc.Encrypt(Member1, true)) + "&num1=" 
+                    + System.Web.HttpUtility.UrlEncode(enc.Encrypt(req, true)) + "&num="
+                    + System.Web.HttpUtility.UrlEncode(enc.Encrypt(num, true)) + "&num0="
+                    + System.Web.HttpUtility.UrlEncode(enc.Encrypt(num0, true)) + "&num1=" 
                     + System.Web.HttpUtility.UrlEncode(enc.Encrypt("0", true)) + "&rsvpdetails="
                     + System.Web.HttpUtility.UrlEncode(enc.Encrypt(refno.ToString(), true));
                 Response.Redirect(link, false);
@@ -229,11 +229,11 @@ namespace CALRIBEX
         private void UpdateTotalAmount() 
         {
             Encryption enc = new Encryption();
-            string Member1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+            string num0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
 
             //Check if already donated earlier
             connection conn = new connection();
-            conn.MEMBER_ID = Convert.ToInt32(Member1);
+            conn.MEMBER_ID = Convert.ToInt32(num0);
             conn.INVITATION_TYPE=21;
 
             DataTable existingAmount = conn.GetDonationDetails();
@@ -329,25 +329,25 @@ namespace CALRIBEX
                 if (Session["refNo"] != null)
                 {
                     Encryption enc = new Encryption();
-                    string newReq = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string Member0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string Member1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string req = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string num0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string refno = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                    string Num2 = "";
+                    string num1 = "";
                     try
                     {
-                        Num2 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception ex)
                     {
-                        Num2 = "0";
+                        num1 = "0";
                     }
 
-                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + System.DateTime.Now.ToLongDateString() + " " + newReq + " " + Member0 + " " + Member1 + " " + refno + " " + Num2;
+                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + System.DateTime.Now.ToLongDateString() + " " + req + " " + num + " " + num0 + " " + refno + " " + num1;
 
                     double paymentamount = 0;
                     connection c = new connection();
-                    c.MEMBER_ID = Convert.ToInt32(Num2);
+                    c.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtm = c.GetMemberinfoByID();
                     string v_email = dtm.Rows.Count > 0 ? dtm.Rows[0]["email"].ToString() : "";
 
@@ -355,11 +355,11 @@ namespace CALRIBEX
 
 
                     // we only have member login id who is making the payment & 
-                    c.MEMBER_ID = Convert.ToInt32(Member1);
+                    c.MEMBER_ID = Convert.ToInt32(num0);
                     c.PAYMENTAMOUNT = paymentamount;
-                    c.PAYMENTFOR = Convert.ToInt32(Num2);
+                    c.PAYMENTFOR = Convert.ToInt32(num1);
                     c.CARDNUMBER = "0000000000000000";
-                    c.REQUESTEDBY = Convert.ToInt32(Member1);
+                    c.REQUESTEDBY = Convert.ToInt32(num0);
 
                     c.NEWEMAIL = txtNewEmail.Text;
                     c.USERCOMMENT = "return" + txtcomments.Text;
@@ -479,21 +479,21 @@ namespace CALRIBEX
                 if (Session["refNo"] != null)
                 {
                     Encryption enc = new Encryption();
-                    string newReq = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string Member0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string Member1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string req = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string num0 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string refno = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                    string Num2 = "";
+                    string num1 = "";
                     try
                     {
-                        Num2 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception ex)
                     {
-                        Num2 = "0";
+                        num1 = "0";
                     }
 
-                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + System.DateTime.Now.ToLongDateString() + " " + newReq + " " + Member0 + " " + Member1 + " " + refno + " " + Num2;
+                    errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + System.DateTime.Now.ToLongDateString() + " " + req + " " + num + " " + num0 + " " + refno + " " + num1;
 
 
 
@@ -509,17 +509,17 @@ namespace CALRIBEX
                     connection c = new connection();
 
                     //Extract email 
-                    c.MEMBER_ID = Convert.ToInt32(Num2);
+                    c.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtMemberInfo = c.GetMemberinfoByID();
                     if (dtMemberInfo.Rows.Count > 0)
                         dtMemberInfo.Rows[0]["email"].ToString();
 
                     // we only have member login id who is making the payment & 
-                    c.MEMBER_ID = Convert.ToInt32(Member1);
+                    c.MEMBER_ID = Convert.ToInt32(num0);
                     c.PAYMENTAMOUNT = paymentamount;
-                    c.PAYMENTFOR = Convert.ToInt32(Num2);
+                    c.PAYMENTFOR = Convert.ToInt32(num1);
                     c.CARDNUMBER = txtCardNumber.Text;
-                    c.REQUESTEDBY = Convert.ToInt32(Member1);
+                    c.REQUESTEDBY = Convert.ToInt32(num0);
                     c.NEWEMAIL = "";
                     c.USERCOMMENT = "return" + txtcomments.Text;
 
@@ -707,10 +707,10 @@ namespace CALRIBEX
                             {
 
                                 string strError = "Error: " + htResponse["L_LONGMESSAGE0"].ToString();
-                                string strError2 = "Error code: " + htResponse["L_ERRORCODE0"].ToString();
-                                objBL.SendEmailErrorMessage(strError + " - " + strError2, new Exception());
+                                string strErrorCode = "Error code: " + htResponse["L_ERRORCODE0"].ToString();
+                                objBL.SendEmailErrorMessage(strError + " - " + strErrorCode, new Exception());
                                 errormessage.SendEmailErrorMessage("RSVP Diwali.aspx_btn_save_click_processing_Transaction " + errormessage.ErrorDetails, new Exception());
-                                lblResult.Text = strError + "    ----  " + strError2;
+                                lblResult.Text = strError + "    ----  " + strErrorCode;
                                 ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "Error", "alert('" + Paypal.GetErrorMessageDeails(htResponse["L_ERRORCODE0"].ToString().Trim()) + "');", true);
                             }
                         }
@@ -793,26 +793,26 @@ namespace CALRIBEX
 
             this.Visible = true;
 
-            double _Donation = 0;
+            double donationamount = 0;
             if (cbDonate.Checked)
             {
                 if (rb50.Checked)
                 {
-                    _Donation = 50;
+                    donationamount = 50;
                 }
                 else if (rb100.Checked)
                 {
-                    _Donation = 100;
+                    donationamount = 100;
                 }
                 else if (rbother.Checked)
                 {
                     try
                     {
-                        _Donation = Convert.ToDouble(txtOtherAmount.Text);
+                        donationamount = Convert.ToDouble(txtOtherAmount.Text);
                     }
                     catch (Exception ex)
                     {
-                        _Donation = 0;
+                        donationamount = 0;
                     }
                 }
 
@@ -857,7 +857,7 @@ namespace CALRIBEX
                 + "<td  style='text-align:center'>" + ddlVegKid.SelectedValue.ToString() + "</td>"
                 + "<td  style='text-align:center'>" + ddlNonVegAdult.SelectedValue.ToString() + "</td>"
                 + "<td  style='text-align:center'>" + ddlNonVegKids.SelectedValue.ToString() + "</td>"
-                + "<td  style='text-align:center'>$ " + string.Format("{0:N}", _Donation) + "</td>"
+                + "<td  style='text-align:center'>$ " + string.Format("{0:N}", donationamount) + "</td>"
                 + "<td  style='text-align:center'>" + DateTime.Now.Date.ToShortDateString() + "</td>"
                 + "<td style='text-align:right'>$ " + string.Format("{0:N}", amount) + "</td>"
             + "</tr>"
@@ -893,8 +893,6 @@ namespace CALRIBEX
 
         + "</table>");
 
-            Encryption e = new Encryption();
-            
             File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), paymentsummary.ToString());
 
         }

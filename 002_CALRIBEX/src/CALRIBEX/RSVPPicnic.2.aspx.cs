@@ -27,17 +27,17 @@ namespace CALRIBEX
             connection c = new connection();
             try
             {
-                Encryption e1 = new Encryption();
-                string req = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                string num = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                string num0 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
-                string rsvpdetails = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
+                Encryption enc = new Encryption();
+                string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                string num0 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                string rsvpdetails = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
                 string num1 = "";
                 btnNotAttending.Enabled = cbNoAttendie.Checked;
                 
                 try
                 {
-                    num1 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception)
                 {
@@ -89,15 +89,14 @@ namespace CALRIBEX
                 c.GetTransactionDetails();
 
                 c.MEMBER_ID = Convert.ToInt32(num0);
-                c.INVITATION_TYPE = 20;
+                c.INVITATION_TYPE = (int)Invitation_Type.Picnic;
                 DataTable dtAmount = c.GetDonationDetails();
                 lblDonationAmount.Visible = false;
                 if (dtAmount.Rows.Count > 0)
                 {
                     string dAmount = "Your RSVP amount is :  $" + dtAmount.Rows[0]["amount"].ToString();
 
-                    DataSet ds13 = c.GetRSVPDetails();
-                    DataTable dtRSVP = ds13.Tables[0];
+                    DataTable dtRSVP = c.GetRSVPDetails().Tables[0];
                     dAmount += ", You have replied for " + dtRSVP.Rows[0]["Kids"].ToString() + " Kids and " + dtRSVP.Rows[0]["Adults"].ToString() + " Adults.";
 
                     lblDonationAmount.Text = dAmount;
@@ -123,21 +122,21 @@ namespace CALRIBEX
             try
             {
 
-                Encryption e1 = new Encryption();
-                string req = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                string num = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                string num0 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
-                string rsvpdetails = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
+                Encryption enc = new Encryption();
+                string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                string num0 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                string rsvpdetails = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
                 string num1;
                 try
                 {
-                    num1 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception)
                 {
 
                 }
-                string link = "http://community-site.example/search.aspx?req=" + HttpUtility.UrlEncode(e1.Encrypt(req, true)) + "&num=" + HttpUtility.UrlEncode(e1.Encrypt(num, true)) + "&num0=" + HttpUtility.UrlEncode(e1.Encrypt(num0, true)) + "&num1=" + HttpUtility.UrlEncode(e1.Encrypt("0", true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(e1.Encrypt(rsvpdetails.ToString(), true));
+                string link = "http://community-site.example/search.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(req, true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(num, true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(num0, true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt("0", true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpdetails.ToString(), true));
 
                 Response.Redirect(link, false);
 
@@ -157,39 +156,39 @@ namespace CALRIBEX
         private void UpdateTotalMember()
         {
             lblTotalMembers.Text = (Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlVegKid.Text) + Convert.ToInt32(ddlNonVegKids.Text)).ToString();
-            int tmpVet = Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlNonVegKids.Text);
-            lblTotalNonVeg.Text = tmpVet.ToString();
+            int nonVeg = Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlNonVegKids.Text);
+            lblTotalNonVeg.Text = nonVeg.ToString();
 
         }
         
         protected void ddlNonVegAdult_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int tmpVet = Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlNonVegKids.Text);
-            lblTotalNonVeg.Text = tmpVet.ToString();
+            int nonVeg = Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlNonVegKids.Text);
+            lblTotalNonVeg.Text = nonVeg.ToString();
             total_adults = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text);
             lblTotalAmount.Text = ((Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text)) * amount + (DateTime.Now.Date >= Convert.ToDateTime(dueDate) ? total_adults * 5 : 0)).ToString("0.00", CultureInfo.InvariantCulture); 
             UpdateTotalMember();
         }
         protected void ddlVegAdult_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int tmpVet = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlVegKid.Text);
-            lblTotalVeg.Text = tmpVet.ToString();
+            int veg = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlVegKid.Text);
+            lblTotalVeg.Text = veg.ToString();
             total_adults = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text);
             lblTotalAmount.Text = ((Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text)) * amount + (DateTime.Now.Date >= Convert.ToDateTime(dueDate) ? total_adults * 5 : 0)).ToString("0.00", CultureInfo.InvariantCulture); 
             UpdateTotalMember();
         }
         protected void ddlNonVegKids_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int tmpVet = Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlNonVegKids.Text);
-            lblTotalNonVeg.Text = tmpVet.ToString();
+            int nonVeg = Convert.ToInt32(ddlNonVegAdult.Text) + Convert.ToInt32(ddlNonVegKids.Text);
+            lblTotalNonVeg.Text = nonVeg.ToString();
             total_adults = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text);
             lblTotalAmount.Text = ((Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text)) * amount + (DateTime.Now.Date >= Convert.ToDateTime(dueDate) ? total_adults * 5 : 0)).ToString("0.00", CultureInfo.InvariantCulture); 
             UpdateTotalMember();
         }
         protected void ddlVegKid_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int tmpVet = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlVegKid.Text);
-            lblTotalVeg.Text = tmpVet.ToString();
+            int veg = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlVegKid.Text);
+            lblTotalVeg.Text = veg.ToString();
             total_adults = Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text);
             lblTotalAmount.Text = ((Convert.ToInt32(ddlVegAdult.Text) + Convert.ToInt32(ddlNonVegAdult.Text)) * amount + (DateTime.Now.Date >= Convert.ToDateTime(dueDate) ? total_adults * 5 : 0)).ToString("0.00", CultureInfo.InvariantCulture); 
             UpdateTotalMember();
@@ -208,16 +207,16 @@ namespace CALRIBEX
 
                 if (Session["refNo"] != null)
                 {
-                    Encryption e1 = new Encryption();
-                    string req = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string num = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string num0 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
-                    string rsvpdetails = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true); ;
+                    Encryption enc = new Encryption();
+                    string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string num0 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string rsvpdetails = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true); ;
                     string num1 = "";
 
                     try
                     {
-                        num1 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception)
                     {
@@ -328,16 +327,16 @@ namespace CALRIBEX
 
                 if (Session["refNo"] != null)
                 {
-                    Encryption e1 = new Encryption();
-                    string req = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string num = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string num0 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
-                    string rsvpdetails = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true); ;
+                    Encryption enc = new Encryption();
+                    string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string num0 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string rsvpdetails = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true); ;
                     string num1 = "";
 
                     try
                     {
-                        num1 = e1.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception)
                     {
@@ -599,7 +598,6 @@ namespace CALRIBEX
                   "</td></tr><tr><td></td><td>" + cardinfo.City +
                   "</td></tr><tr><td></td><td>" + cardinfo.state + " - " + cardinfo.zipcode +
                   "</td></tr></table></td></tr></table>");
-            Encryption e = new Encryption();
             File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), strDetails.ToString());
 
         }

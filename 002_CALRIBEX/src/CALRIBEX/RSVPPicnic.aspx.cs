@@ -65,29 +65,29 @@ namespace CALRIBEX
                 strdebug += "start try ";
                 Encryption enc = new Encryption();
                 strdebug += " emailid";
-                string emailid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
                 strdebug += " num";
-                string rsvpid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
                 strdebug += " num0";
                 string memberid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                 strdebug += " rsvpid";
                 string refno = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                string refnorsvp = "";
+                string num1 = "";
                 btnNotAttending.Enabled = cbNoAttendie.Checked;
                 try
                 {
-                    refnorsvp = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception)
                 {
                     strdebug += " set default num1 to 0 ";
-                    refnorsvp = "0";
+                    num1 = "0";
                 }
 
 
                 errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString() + " " +
-                    emailid + " " + rsvpid + " " +
-                   memberid + " " + refno + " " + refnorsvp;
+                    req + " " + num + " " +
+                   memberid + " " + refno + " " + num1;
 
                 strdebug += " converting member id num0";
                 con.MEMBER_ID = Convert.ToInt32(memberid);
@@ -110,7 +110,7 @@ namespace CALRIBEX
                 }
 
                 strdebug += " converting num1 ";
-                con.MEMBER_ID = Convert.ToInt32(refnorsvp);
+                con.MEMBER_ID = Convert.ToInt32(num1);
                 DataTable dtRefNoMember = con.GetMemberinfoByID();
 
                 strdebug += " Setting member info ";
@@ -145,7 +145,7 @@ namespace CALRIBEX
                 con.GetTransactionDetails();
                 con.MEMBER_ID = Convert.ToInt32(memberid);
                 DataSet objds = con.GetLinkinfoByMemberID();
-                DataRow[] drlink = objds.Tables[0].Select("rsvp_type=20");
+                DataRow[] drlink = objds.Tables[0].Select("rsvp_type=" + (int)Invitation_Type.Picnic);
                 if (drlink.Count() > 0)
                 {
                     Master.UpdateLink = drlink[0]["link"].ToString();
@@ -177,7 +177,7 @@ namespace CALRIBEX
                     lblDonationAmount.Text = "User is not registered yet. Please contact Administrator";
                 }
 
-                con.MEMBER_ID = Convert.ToInt32(refnorsvp);
+                con.MEMBER_ID = Convert.ToInt32(num1);
 
                 if (!IsPostBack)
                 {
@@ -196,20 +196,20 @@ namespace CALRIBEX
             try
             {
                 Encryption enc = new Encryption();
-                string refno = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                string rsvpid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
                 string memberid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                 string invitationid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                string refnorsvp = "";
+                string num1 = "";
                 try
                 {
-                    refnorsvp = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                 }
                 catch (Exception)
                 {
                 }
-                string link = "http://community-portal.example/search.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(refno, true)) +
-                                                                "&num=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid, true)) +
+                string link = "http://community-portal.example/search.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(req, true)) +
+                                                                "&num=" + HttpUtility.UrlEncode(enc.Encrypt(num, true)) +
                                                                 "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(memberid, true)) +
                                                                 "&num1=" + HttpUtility.UrlEncode(enc.Encrypt("0", true)) +
                                                                 "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(invitationid.ToString(), true));
@@ -313,36 +313,36 @@ namespace CALRIBEX
                 if (Session["refNo"] != null)
                 {
                     Encryption enc = new Encryption();
-                    string refno = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string rsvpid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string req = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
                     string memberid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string invitationid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                    string refnormember = "";
+                    string num1 = "";
 
                     try
                     {
-                        refnormember = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception)
                     {
-                        refnormember = "0";
+                        num1 = "0";
                     }
 
                     errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString() + " " +
-                     refno + " " + rsvpid + " " +
-                     memberid + " " + invitationid + " " + refnormember;
+                     req + " " + num + " " +
+                     memberid + " " + invitationid + " " + num1;
 
                     double amount = 0;
 
                     connection con = new connection();
 
-                    con.MEMBER_ID = Convert.ToInt32(refnormember);
+                    con.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtMember2 = con.GetMemberinfoByID();
                     string emailid = dtMember2.Rows.Count > 0 ? dtMember2.Rows[0]["email"].ToString() : "";
 
                     con.MEMBER_ID = Convert.ToInt32(memberid);
                     con.PAYMENTAMOUNT = amount;
-                    con.PAYMENTFOR = Convert.ToInt32(refnormember);
+                    con.PAYMENTFOR = Convert.ToInt32(num1);
                     con.CARDNUMBER = "0000000000000000";
                     con.REQUESTEDBY = Convert.ToInt32(memberid);
                     con.NEWEMAIL = txtNewEmail.Text;
@@ -427,21 +427,21 @@ namespace CALRIBEX
                 if (Session["refNo"] != null)
                 {
                     Encryption enc = new Encryption();
-                    string refno = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string rsvpid = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string req = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
                     string memberid = enc.Decrypt(System.Web.HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string invitationid = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                    string refnormember = "";
+                    string num1 = "";
                     try
                     {
-                        refnormember = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                        num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
                     }
                     catch (Exception)
                     {
-                        refnormember = "0";
+                        num1 = "0";
                     }
                     errormessage.ErrorDetails = errormessage.ErrorDetails + " \n Date Time" + DateTime.Now.ToLongDateString() + " " +
-                         refno + " " + rsvpid + " " + memberid + " " + invitationid + " " + refnormember;
+                         req + " " + num + " " + memberid + " " + invitationid + " " + num1;
 
                     double amount = 0;
                     UpdateTotalAmount();
@@ -449,14 +449,14 @@ namespace CALRIBEX
 
                     connection con = new connection();
 
-                    con.MEMBER_ID = Convert.ToInt32(refnormember);
+                    con.MEMBER_ID = Convert.ToInt32(num1);
                     DataTable dtMember2 = con.GetMemberinfoByID();
                     string emailid = "";
                     if (dtMember2.Rows.Count > 0) { emailid = dtMember2.Rows[0]["email"].ToString(); }
 
                     con.MEMBER_ID = Convert.ToInt32(memberid);
                     con.PAYMENTAMOUNT = amount;
-                    con.PAYMENTFOR = Convert.ToInt32(refnormember);
+                    con.PAYMENTFOR = Convert.ToInt32(num1);
                     con.CARDNUMBER = txtCardNumber.Text;
                     con.REQUESTEDBY = Convert.ToInt32(memberid);
                     con.NEWEMAIL = "";
@@ -543,8 +543,8 @@ namespace CALRIBEX
                             System.Collections.Hashtable hashtableobj = new System.Collections.Hashtable();
                             foreach (var value in arr)
                             {
-                                string[] arr1 = value.Split('=');
-                                hashtableobj.Add(Server.UrlDecode(arr1[0]), Server.UrlDecode(arr1[1]));
+                                string[] keyValue = value.Split('=');
+                                hashtableobj.Add(Server.UrlDecode(keyValue[0]), Server.UrlDecode(keyValue[1]));
                             }
                             string ACK = hashtableobj["ACK"].ToString();
                             if (ACK == "Success" || ACK == "SuccessWithWarning")
@@ -552,7 +552,7 @@ namespace CALRIBEX
                                 string amt = hashtableobj["AMT"].ToString();
                                 string Currency = hashtableobj["CURRENCYCODE"].ToString();
                                 string paymentid = hashtableobj["TRANSACTIONID"].ToString();
-                                string ack = "Thank you, your order for: " + "$" + amt + " " + Currency + " has been processed.";
+                                string msg = "Thank you, your order for: " + "$" + amt + " " + Currency + " has been processed.";
                                 con.TRANSACTIONID = paymentid;
                                 con.NEWEMAIL = txtNewEmail.Text;
                                 if (cbDonate.Checked)
@@ -570,7 +570,7 @@ namespace CALRIBEX
                                     con.InsertNewRSVP((int)Invitation_Type.Picnic);
                                 }
                                 catch (Exception ex) { throw new Exception("RSVP not recorded for transaction " + paymentid, ex); }
-                                lblResult.Text = amt + "    ----  " + Currency + " --- " + paymentid + " ---- " + ack;
+                                lblResult.Text = amt + "    ----  " + Currency + " --- " + paymentid + " ---- " + msg;
                                 Session["refNo"] = null;
                                 lblResult.Text = "Payment completed successfully";
                                 objBL.SendEmailReceipt(paymentid, 3, dtMember.Rows[0], amount, objCCinfo, paymentid);
@@ -585,11 +585,11 @@ namespace CALRIBEX
                             }
                             else
                             {
-                                string amt = "Error: " + hashtableobj["L_LONGMESSAGE0"].ToString();
-                                string ack = "Error code: " + hashtableobj["L_ERRORCODE0"].ToString();
-                                objBL.SendEmailErrorMessage(amt + " - " + ack, new Exception());
+                                string ErrorMsg = "Error: " + hashtableobj["L_LONGMESSAGE0"].ToString();
+                                string ErrorCode = "Error code: " + hashtableobj["L_ERRORCODE0"].ToString();
+                                objBL.SendEmailErrorMessage(ErrorMsg + " - " + ErrorCode, new Exception());
                                 errormessage.SendEmailErrorMessage("RSVP Picnic.aspx_btn_save_click_processing_Transaction " + errormessage.ErrorDetails.ToString(), new Exception());
-                                lblResult.Text = amt + "    ----  " + ack;
+                                lblResult.Text = ErrorMsg + "    ----  " + ErrorCode;
                                 ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Error", "alert('" + Paypal.GetErrorMessageDeails(hashtableobj["L_ERRORCODE0"].ToString().Trim()) + "');", true);
                             }
                         }
@@ -714,7 +714,6 @@ namespace CALRIBEX
                         "<tr><td>" + "</td><td>" + cardinfo.state + " - " + cardinfo.zipcode + "</td></tr>" +
                         "</table></td></tr>" +
                         "</table>");
-            Encryption en = new Encryption();
             System.IO.File.WriteAllText(Server.MapPath("~/Receipt/" + refno + ".txt"), body.ToString());
         }
         private void EnableDisable(bool value)
