@@ -13,7 +13,6 @@ namespace CALRIBEX
         {
             if(!IsPostBack)
             {
-                Logic.Encryption enc = new Logic.Encryption();
                 Logic.connection con = new Logic.connection();
                 DataTable dt = con.GetEmailVerificationReport();
                 gvResult.DataSource = dt;

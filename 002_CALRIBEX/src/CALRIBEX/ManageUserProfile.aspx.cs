@@ -45,7 +45,6 @@ namespace CALRIBEX
             if(memberId != 0)
             {
                 Logic.connection con = new Logic.connection();
-                Logic.Encryption enc = new Logic.Encryption();
 
                 con.MEMBER_ID = memberId;
 

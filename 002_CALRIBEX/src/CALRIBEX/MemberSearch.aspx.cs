@@ -102,8 +102,8 @@ namespace CALRIBEX
                     str.Add("   \nRequest" + txtRequest.Text);
 
                     // Report Error Message
-                    Logic.BL a = new Logic.BL("MemberSearch.aspx");
-                    a.SendEmailErrorMessage("MemberSearch request Fail:\n" + string.Join("", str), new Exception());
+                    Logic.BL bl = new Logic.BL("MemberSearch.aspx");
+                    bl.SendEmailErrorMessage("MemberSearch request Fail:\n" + string.Join("", str), new Exception());
 
                     ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('Error while processing your request. Please try again.')", true);
 

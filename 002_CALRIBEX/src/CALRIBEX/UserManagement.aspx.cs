@@ -30,7 +30,7 @@ namespace CALRIBEX
             // The message is shown even when no item was selected.
             lblResults.Text = "Member inactive status update successfully.";
             lblResults.ForeColor = System.Drawing.Color.Green;
-            System.Web.UI.ScriptManager.RegisterStartupScript((System.Web.UI.Page)this.Page, this.Page.GetType(), "Success", "alert('Member inactive status update successfully.');", true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "Success", "alert('Member inactive status update successfully.');", true);
         }
 
         /// <summary>
@@ -41,11 +41,11 @@ namespace CALRIBEX
             Logic.connection con = new Logic.connection();
             DataTable dt = con.GetEmailList();
 
-            bool xActive = rbActive.Checked ? true : false;
+            bool isActive = rbActive.Checked;
 
             // bool.ToString gives "True" or "False", which DataTable.Select reads as boolean
             // literals.
-            DataRow[] rows = dt.Select("is_valid =" + xActive.ToString());
+            DataRow[] rows = dt.Select("is_valid =" + isActive.ToString());
             // CopyToDataTable throws on an empty array, so an empty clone keeps the schema for
             // binding.
             cbListMembers.DataSource = rows.Length > 0 ? rows.CopyToDataTable() : dt.Clone();
@@ -76,7 +76,7 @@ namespace CALRIBEX
             }
             lblResults.Text = "Member active status update successfully.";
             lblResults.ForeColor = System.Drawing.Color.Green;
-            System.Web.UI.ScriptManager.RegisterStartupScript((System.Web.UI.Page)this.Page, this.Page.GetType(), "Success", "alert('Member active status update successfully.');", true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "Success", "alert('Member active status update successfully.');", true);
         }
     }
 }

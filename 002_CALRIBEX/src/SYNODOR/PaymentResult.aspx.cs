@@ -23,7 +23,6 @@ namespace SYNODOR
                     err += " if start";
                     lblReceipt.Visible = false;
                     btnPayforOther.Visible = false;
-                    Logic.Encryption EncryptOBJ = new Logic.Encryption();
                     btnPayforOther.Visible = false;
                     err += " Before getting session";
                     string rsvpdetails = Session["rsvpdetails"].ToString();

@@ -52,9 +52,9 @@ namespace SYNODOR
                 if (!IsPostBack)
                 {
                     Logic.Encryption EncryptOBJ = new Logic.Encryption();
-                    string rsvp = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string rsvpid = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string numTemp = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string strReq = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string strNum = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string strNum0 = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
                     string rsvpdetails = EncryptOBJ.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
                     string strNum1 = "";
                     try
@@ -65,7 +65,7 @@ namespace SYNODOR
                     {
                         strNum1 = "0";
                     }
-                    ConOBJ.MEMBER_ID = Convert.ToInt32(numTemp);
+                    ConOBJ.MEMBER_ID = Convert.ToInt32(strNum0);
                     Session["refNo"] = Convert.ToInt32(rsvpdetails);
                     System.Data.DataTable dt = ConOBJ.GetMemberinfoByID();
                    

@@ -13,7 +13,7 @@ namespace SYNODOR
         {
              try
             {
-              Encryption e1 = new Encryption();
+              Encryption enc = new Encryption();
             }
             catch (Exception ex)
             {
@@ -35,16 +35,16 @@ namespace SYNODOR
                 _con.PHONENUM = "";
                 _con.EVENTID = Convert.ToInt32(ddlEventType.SelectedValue);
                 DataTable dtMemberSearch = _con.SearchMember();
-                Encryption a = new Encryption();
-                string finalresult = "";
+                Encryption enc = new Encryption();
+                string requestedBy = "";
                 if (Request.QueryString["req"] != null && Request.QueryString["num"] != null && Request.QueryString["num0"] != null && Request.QueryString["num1"] != null && Request.QueryString["rsvpdetails"] != null)
                 {
-                    string MemberID = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
-                    string spouseId = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
-                    string finalName = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
-                    string age = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
-                    string rsvpdetails = a.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
-                    finalresult = finalName;
+                    string MemberID = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["req"].ToString()), true);
+                    string num = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num"].ToString()), true);
+                    string num0 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num0"].ToString()), true);
+                    string num1 = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["num1"].ToString()), true);
+                    string rsvpdetails = enc.Decrypt(HttpUtility.UrlDecode(Request.QueryString["rsvpdetails"].ToString()), true);
+                    requestedBy = num0;
                 }
 
 
@@ -62,26 +62,26 @@ namespace SYNODOR
                     dtMemberSearch.Columns.Add("MemberDetails");
                     for (int i = 0; i < dtMemberSearch.Rows.Count; i++)
                     {
-                        dtMemberSearch.Rows[i]["MemberDetails"] = "http://events.example/MemberSearch.aspx?mnum=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true));
+                        dtMemberSearch.Rows[i]["MemberDetails"] = "http://events.example/MemberSearch.aspx?mnum=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true));
 
-                        string memberId = dtMemberSearch.Rows[i]["rsvpid"].ToString();
-                        if (finalresult == "1")
+                        string rsvpid = dtMemberSearch.Rows[i]["rsvpid"].ToString();
+                        if (requestedBy == "1")
                         {
                             if (_con.EVENTID == 2)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/donationadmin.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/donationadmin.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
                             else if (_con.EVENTID == 3 || _con.EVENTID == 5 ||_con.EVENTID==33 || _con.EVENTID == 20)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvppicnic.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvppicnic.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
                             else if (_con.EVENTID == 4 || _con.EVENTID == 42)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/navratri.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/navratri.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
                             else if (_con.EVENTID == 1 || _con.EVENTID==12 || _con.EVENTID == 21)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvpdiwali.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvpdiwali.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
 
                         }
@@ -89,19 +89,19 @@ namespace SYNODOR
                         {
                             if (_con.EVENTID == 2)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/donation.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/donation.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
                             else if (_con.EVENTID == 3 || _con.EVENTID == 5 || _con.EVENTID == 33 || _con.EVENTID == 20)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvppicnic.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvppicnic.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
                             else if (_con.EVENTID == 4 || _con.EVENTID == 42)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/navratri.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/navratri.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
                             else if (_con.EVENTID == 1 || _con.EVENTID == 12 || _con.EVENTID == 21)
                             {
-                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvpdiwali.aspx?req=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(a.Encrypt(!(finalresult == "") ? finalresult : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(a.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(a.Encrypt(memberId.ToString(), true));
+                                dtMemberSearch.Rows[i]["link"] = "http://events.example/rsvpdiwali.aspx?req=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["refno"].ToString(), true)) + "&num0=" + HttpUtility.UrlEncode(enc.Encrypt(!(requestedBy == "") ? requestedBy : dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&num1=" + HttpUtility.UrlEncode(enc.Encrypt(dtMemberSearch.Rows[i]["id"].ToString(), true)) + "&rsvpdetails=" + HttpUtility.UrlEncode(enc.Encrypt(rsvpid.ToString(), true));
                             }
 
                         }

@@ -34,7 +34,6 @@ namespace SYNODOR
             totalDouble[5] = 0;
 
 
-            Logic.Encryption a = new Logic.Encryption();
             Logic.connection _con = new Logic.connection();
             _con.NAME = txtMember.Text;
             _con.EVENTID = Convert.ToInt32(ddlPaymentType.SelectedValue);

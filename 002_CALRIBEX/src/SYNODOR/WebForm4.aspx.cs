@@ -9,7 +9,6 @@ namespace SYNODOR
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            Logic.connection _con = new Logic.connection();
             Logic.Encryption encrytionMethods = new Logic.Encryption();
             Label1.Text = encrytionMethods.Encrypt("inbox", true).ToString() + "--" + encrytionMethods.Encrypt("junk", true).ToString();
 

@@ -33,7 +33,6 @@ namespace SYNODOR
             totalSum = 0;
             totalKids = 0;
             totalAdults = 0;
-            Logic.Encryption EncryptOBJ = new Logic.Encryption();
             Logic.connection ConOBJ = new Logic.connection()
             {
                 NAME = txtMember.Text,
