@@ -81,10 +81,10 @@ public static class SiteLinks
     public static Page Tick(this Browser browser, Page page, string box, string on = "on") =>
         browser.Post(page, fields: new() { [box] = on }, eventTarget: box);
 
-    /// <summary>The text Paypal.GetErrorMessageDeails (001_Logic/src/PayPal.cs) gives for an error code.</summary>
+    /// <summary>The text Paypal.GetErrorMessageDeails (Logic/src/PayPal.cs) gives for an error code.</summary>
     public static string PaypalMessage(string code)
     {
-        var source = File.ReadAllText(Path.Combine(Env.Root, "001_Logic/src/PayPal.cs"));
+        var source = File.ReadAllText(Path.Combine(Env.Root, "Logic/src/PayPal.cs"));
         var m = System.Text.RegularExpressions.Regex.Match(source, "case " + code + @": return ""((?:[^""\\]|\\.)*)"";");
         return System.Text.RegularExpressions.Regex.Unescape(m.Groups[1].Value);
     }

@@ -17,7 +17,7 @@ public static class Env
     public static string PaypalUrl => Get("PAYPAL_URL", "http://127.0.0.1:8091");
     public static string MailDir => Get("MAIL_DIR", Path.Combine(Root, ".run/mail/new"));
     public static string DbConn => Get("DB_CONN", "Server=127.0.0.1;Port=3307;Database=appdb;User ID=appuser;Password=apppass;");
-    public static string WebRoot => Path.Combine(Root, "002_CALRIBEX/src");
+    public static string WebRoot => Path.Combine(Root, "CALRIBEX/src");
     public static string Root
     {
         get
